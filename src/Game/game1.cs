@@ -413,7 +413,7 @@ namespace gravity_game
     {
 
         public string name;
-        public Texture2D sprite;
+        [XmlIgnore] public Texture2D sprite;
         public Vector2 pos = Vector2.Zero;
         public bool[] groundstate = new bool[4];
         /// <summary>

@@ -65,7 +65,7 @@ namespace gravity_game
                 }
                 if (texts[c].draw)
                 {
-                    spritebatch.DrawString(font, texts[c].text, texts[c].pos, new Color(255, 255, 255, (byte)texts[c].trans), 0, Vector2.Zero, scale, SpriteEffects.None, 0);
+                    spritebatch.DrawString(font, texts[c].text, texts[c].pos, new Color(255, 255, 255, texts[c].trans), 0, Vector2.Zero, scale, SpriteEffects.None, 0);
                 }
             }
         }

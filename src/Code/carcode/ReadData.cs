@@ -197,7 +197,8 @@ namespace gravity_game
                 {
                     path = Path.Combine(StorageContainer.TitleLocation, file);   
                 }
-                if (!File.Exists(path)){ path = Path.Combine(StorageContainer.TitleLocation, "Content\\levels\\puzels\\newlevel.xml"); }
+                path = path.Replace('\\', '/');
+                if (!File.Exists(path)){ path = Path.Combine(StorageContainer.TitleLocation, "Content/levels/puzels/newlevel.xml"); }
                 FileStream stream = File.Open(path, FileMode.Open, FileAccess.Read);
                 try
                 {

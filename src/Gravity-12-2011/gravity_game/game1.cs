@@ -26,7 +26,7 @@ namespace gravity_game
             kb = Keyboard.GetState();
             pad = GamePad.GetState(world.newindex);
 
-            if (!pad.IsConnected && Gamer.SignedInGamers[world.newindex] != null && gamemode)
+            if (!pad.IsConnected && lastpad.IsConnected && Gamer.SignedInGamers[world.newindex] != null && gamemode)
             {
                 ingamemenu = true;
                 ingamemenulvl = 1;
@@ -941,7 +941,7 @@ namespace gravity_game
                 {
                     if (world.player1.alive)
                     {
-                        if (pad.Buttons.Start == ButtonState.Pressed)
+                        if (pad.Buttons.Start == ButtonState.Pressed | kb.IsKeyDown(Keys.Enter) & !lastkb.IsKeyDown(Keys.Enter))
                         {
                             if (lastpad.Buttons.Start == ButtonState.Released & world.player1.alive)
                             {
@@ -953,7 +953,7 @@ namespace gravity_game
                     }
 
 
-                    if (pad.Buttons.X == ButtonState.Pressed)
+                    if (pad.Buttons.X == ButtonState.Pressed | kb.IsKeyDown(Keys.X) & !lastkb.IsKeyDown(Keys.X))
                     {
                         if (lastpad.Buttons.X == ButtonState.Released)
                         {
@@ -992,7 +992,7 @@ namespace gravity_game
                             }
                         }
                     }
-                    if (pad.Buttons.Y == ButtonState.Pressed)
+                    if (pad.Buttons.Y == ButtonState.Pressed | kb.IsKeyDown(Keys.Y) & !lastkb.IsKeyDown(Keys.Y))
                     {
                         if (lastpad.Buttons.Y == ButtonState.Released)
                         {
@@ -1019,7 +1019,7 @@ namespace gravity_game
                             world.leveltimestart = time.TotalRealTime;
                         }
                     }
-                    if (pad.Buttons.B == ButtonState.Pressed)
+                    if (pad.Buttons.B == ButtonState.Pressed | kb.IsKeyDown(Keys.B) & !lastkb.IsKeyDown(Keys.B))
                     {
                         if (lastpad.Buttons.B == ButtonState.Released)
                         {

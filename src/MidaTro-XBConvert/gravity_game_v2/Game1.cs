@@ -164,7 +164,7 @@ namespace gravity_game
             rect.Width = (int)((float)(rect.Width / 100f) * per);
             for (int i = 0; i < rect.Width; i++)
             {
-                spriteBatch.Draw(world.misstexture[1], new Rectangle(i + rect.X, rect.Y, 1, rect.Height), new Color(0, 0, (byte)(i * 2), 128));
+                spriteBatch.Draw(world.misstexture[1], new Rectangle(i + rect.X, rect.Y, 1, rect.Height), new Color(0, 0, (int)(byte)(i * 2), 128));
             }
         }
         public void Zoomout()

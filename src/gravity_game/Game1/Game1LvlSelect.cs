@@ -279,19 +279,19 @@ namespace gravity_game
                     if (world.player1.LvlCompleat - (levelset * maxclounds) < count)
                     {
                         spriteBatch.Draw(world.misstexture[8], new Rectangle((int)(scale2.X * (h * 210 + 115) + lvlmenuoffset.X), (int)(scale2.Y * (i * 170 + 200 + lvlmenuoffset.Y)),
-                        (int)(world.misstexture[8].Width * scale2.X), (int)(world.misstexture[8].Height * scale2.Y)), new Color(8, 255, 0, (byte)70));
+                        (int)(world.misstexture[8].Width * scale2.X), (int)(world.misstexture[8].Height * scale2.Y)), new Color(8, 255, 0, 70));
                     }
                     else if (world.lvlselected == count - 1)
                     {
                         if (world.CompleatedLevels[count-1+(levelset*maxclounds)]==true)
                         {
                             spriteBatch.Draw(world.misstexture[24], new Rectangle((int)(scale2.X * (h * 210 + 115) + lvlmenuoffset.X), (int)(scale2.Y * (i * 170 + 200 + lvlmenuoffset.Y)), (int)(world.misstexture[8].Width * scale2.X), (int)(world.misstexture[8].Height * scale2.Y)),
-                           new Color(40, 40, 200, (byte)(240)));
+                           new Color(40, 40, 200, (240)));
                         }
                         else
                         {
                         spriteBatch.Draw(world.misstexture[8], new Rectangle((int)(scale2.X * (h * 210 + 115) + lvlmenuoffset.X), (int)(scale2.Y * (i * 170 + 200 + lvlmenuoffset.Y)),
-                           (int)(world.misstexture[8].Width * scale2.X), (int)(world.misstexture[8].Height * scale2.Y)), new Color(40, 40, 200, (byte)(240)));
+                           (int)(world.misstexture[8].Width * scale2.X), (int)(world.misstexture[8].Height * scale2.Y)), new Color(40, 40, 200, (240)));
                         }
                     }
                     else 
@@ -304,7 +304,7 @@ namespace gravity_game
                         else
                         {
                             spriteBatch.Draw(world.misstexture[8], new Rectangle((int)(scale2.X * (h * 210 + 115) + lvlmenuoffset.X), (int)(scale2.Y * (i * 170 + 200 + lvlmenuoffset.Y)),
-                          (int)(world.misstexture[8].Width * scale2.X), (int)(world.misstexture[8].Height * scale2.Y)), new Color(80, 255, 71, (byte)(240)));
+                          (int)(world.misstexture[8].Width * scale2.X), (int)(world.misstexture[8].Height * scale2.Y)), new Color(80, 255, 71, (240)));
                         }
                     }
 
@@ -334,7 +334,7 @@ namespace gravity_game
 
                 }
             }
-            spriteBatch.Draw(world.misstexture[23], new Rectangle((int)(-80 * scale2.X), (int)((540 + lvlmenuoffset.Y) * scale2.Y), (int)((1430 + lvlmenuoffset.X) * scale2.X), (int)((820 + lvlmenuoffset.Y) * scale2.Y)), new Color(0, 0, 0, (byte)200));
+            spriteBatch.Draw(world.misstexture[23], new Rectangle((int)(-80 * scale2.X), (int)((540 + lvlmenuoffset.Y) * scale2.Y), (int)((1430 + lvlmenuoffset.X) * scale2.X), (int)((820 + lvlmenuoffset.Y) * scale2.Y)), new Color(0, 0, 0, 200));
             if (!Guide.IsTrialMode)
             {
                 if (world.yourlevels == false)

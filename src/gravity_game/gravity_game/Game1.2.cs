@@ -159,7 +159,7 @@ namespace gravity_game
         public int indextoint(PlayerIndex index)
         {
             if (index == PlayerIndex.One) return 1;
-            if (index == PlayerIndex.Two) return 1;
+            if (index == PlayerIndex.Two) return 2;
             if (index == PlayerIndex.Three) return 3;
             else
                 return 4;

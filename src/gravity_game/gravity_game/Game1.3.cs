@@ -77,7 +77,7 @@ namespace gravity_game
 				if(world.player1.issense & world.gravfields[i].on)
 				spriteBatch.Draw(world.misstexture[1],new Rectangle((int)((world.gravfields[i].rect.X-world.player1.pos.X+world.offset.X)*drawscale.X),(int)((world.gravfields[i].rect.Y-(int)world.player1.pos.Y+(int)world.offset.Y)*drawscale.Y),
 				(int)(world.gravfields[i].rect.Width*drawscale.X),(int)(world.gravfields[i].rect.Height*drawscale.Y))
-				,new Color((byte)world.gravfields[i].grav.X,(byte)world.gravfields[i].grav.Y,0,50));
+				,new Color((int)world.gravfields[i].grav.X,(int)world.gravfields[i].grav.Y,0,50));
 			}
 			bool gettingparson = true;
 			bool isinparsonbox = false;

@@ -28,7 +28,7 @@ namespace gravity_game
             }
             if (time.TotalGameTime.TotalMilliseconds / 10d <= 255)
             {
-                spriteBatch.Draw(world.misstexture[16], new Rectangle(0, 0, viewport.Width, viewport.Height), new Color(255, 255, 255, (byte)(time.TotalGameTime.TotalMilliseconds / 10d)));
+                spriteBatch.Draw(world.misstexture[16], new Rectangle(0, 0, viewport.Width, viewport.Height), new Color(255, 255, 255, (int)(time.TotalGameTime.TotalMilliseconds / 10d)));
             }
             else
             {
@@ -36,11 +36,11 @@ namespace gravity_game
             }
             if (time.TotalGameTime.TotalMilliseconds / 10d > 300 & time.TotalGameTime.TotalMilliseconds / 10d <= 510)
             {
-                spriteBatch.Draw(world.misstexture[15], new Rectangle(0, 0, viewport.Width, viewport.Height), new Color(255, 255, 255, (byte)(((time.TotalGameTime.TotalMilliseconds) - 300) / 10d)));
+                spriteBatch.Draw(world.misstexture[15], new Rectangle(0, 0, viewport.Width, viewport.Height), new Color(255, 255, 255, (int)(((time.TotalGameTime.TotalMilliseconds) - 300) / 10d)));
             }
             if (time.TotalGameTime.TotalMilliseconds / 10d > 510)
             {
-                spriteBatch.Draw(world.misstexture[15], new Rectangle(0, 0, viewport.Width, viewport.Height), new Color(255, 255, 255, (byte)255));
+                spriteBatch.Draw(world.misstexture[15], new Rectangle(0, 0, viewport.Width, viewport.Height), new Color(255, 255, 255, 255));
             }
             if (time.TotalGameTime.TotalMilliseconds / 10d > 700)
             {

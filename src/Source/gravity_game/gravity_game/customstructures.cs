@@ -39,4 +39,19 @@ namespace gravity_game
             gravid = 0;
         }
     }
+
+    public struct xboxmouse //the level editors cursor, moved by the pad
+    {
+        public int X;
+        public int Y;
+        public ButtonState LeftButton;
+        public ButtonState RightButton;
+        public xboxmouse(Vector2 screensize)
+        {
+            X = (int)(screensize.X / 2);
+            Y = (int)(screensize.Y / 2);
+            LeftButton = ButtonState.Released;
+            RightButton = ButtonState.Released;
+        }
+    }
 }
