@@ -1063,9 +1063,9 @@ namespace gravity_game
             }
             else
             {
-                world.gravfields[gravfield[0].id].on = false;
-                world.gravfields[gravfield[1].id].on = false;
-                world.gravfields[gravfield[2].id].on = false;
+                if (gravfield[0].active) world.gravfields[gravfield[0].id].on = false;
+                if (gravfield[1].active) world.gravfields[gravfield[1].id].on = false;
+                if (gravfield[2].active) world.gravfields[gravfield[2].id].on = false;
             }
         }
     }

@@ -20,11 +20,10 @@ public class GameHarness
     public Game1 game;
     public string savefolder;
 
-    public GameHarness(bool trial = true)
+    public GameHarness(bool trial = true, string insavefolder = null)
     {
-        savefolder = Path.Combine(Path.GetTempPath(), "gravity_game_tests", Guid.NewGuid().ToString("N"));
+        savefolder = insavefolder ?? Path.Combine(Path.GetTempPath(), "gravity_game_tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", savefolder);
-        ((Dictionary<PlayerIndex, SignedInGamer>)typeof(SignedInGamerCollection).GetField("gamers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Gamer.SignedInGamers)).Clear();
         Guide.SimulateTrialMode = trial;
         game = new Game1();
         game.RunOneFrame();
@@ -45,9 +44,27 @@ public class GameHarness
         typeof(Game1).GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(game, value);
     }
 
+    public string SaveFile(string container, string file)
+    {
+        return Path.Combine(savefolder, "gravity_game", container, file);
+    }
+
     public worldobject world
     {
         get { return Get<worldobject>("world"); }
+    }
+
+    /// <summary>whether the moving text over the level shows this line now.</summary>
+    public bool Shows(string text)
+    {
+        foreach (DrawMovingText.movingtext t in (DrawMovingText.movingtext[])typeof(DrawMovingText).GetField("texts", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(world.drawtext))
+        {
+            if (t.draw && t.text == text)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     public void Frames(int count)

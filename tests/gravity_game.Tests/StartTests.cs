@@ -9,6 +9,11 @@ public class StartTests
     [Fact]
     public void IntroThenSignInScreenThenEnterSignsInAndShowsTheMainMenu()
     {
+        OwnProcess.Run(typeof(StartTests), nameof(introThenSignInScreenThenEnterSignsInAndShowsTheMainMenu));
+    }
+
+    public static void introThenSignInScreenThenEnterSignsInAndShowsTheMainMenu()
+    {
         GameHarness h = new GameHarness();
         Assert.True(h.Get<bool>("showintro"));
         h.Press(Keys.Escape);
