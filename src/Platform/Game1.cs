@@ -370,11 +370,11 @@ namespace gravity_game
                     else
                     {
 
-                        if (pad.Buttons.X == ButtonState.Pressed)
+                        if (pad.Buttons.X == ButtonState.Pressed | kb.IsKeyDown(Keys.X))
                         {
                             Exit();
                         }
-                        if (pad.Buttons.B == ButtonState.Pressed)
+                        if (pad.Buttons.B == ButtonState.Pressed | kb.IsKeyDown(Keys.B))
                         {
                             lastpad = pad;
                             exitreqest = false;
@@ -409,8 +409,8 @@ namespace gravity_game
                 else
                 {
                     spriteBatch.Draw(helps[7], viewport, Color.White);
-                    if (pad.Buttons.X == ButtonState.Pressed) { Exit(); }
-                    else if (pad.Buttons.B == ButtonState.Pressed)
+                    if (pad.Buttons.X == ButtonState.Pressed | kb.IsKeyDown(Keys.X)) { Exit(); }
+                    else if (pad.Buttons.B == ButtonState.Pressed | kb.IsKeyDown(Keys.B))
                     {
                         ShowSplashScreen = false;
                         shownotbuy = false;

@@ -143,6 +143,8 @@ public class MenuTests
     public static void exitInTrialShowsTheBuyScreenWhichSellsNothing()
     {
         GameHarness h = new GameHarness(true);
+        bool exiting = false;
+        h.game.Exiting += (s, e) => exiting = true;
         h.SignIn();
         h.Press(Keys.Up);
         Assert.Equal(4, h.Get<byte>("menu_select"));
@@ -151,6 +153,17 @@ public class MenuTests
         h.Press(Keys.Enter);
         Assert.True(h.Get<bool>("shownotbuy"));
         Assert.True(Guide.IsTrialMode);
+
+        h.Press(Keys.B);
+        Assert.False(h.Get<bool>("ShowSplashScreen"));
+        Assert.False(h.Get<bool>("shownotbuy"));
+        Assert.True(h.Get<bool>("gamemenu"));
+        Assert.False(exiting);
+        h.Press(Keys.Enter);
+        h.Press(Keys.Enter);
+        Assert.True(h.Get<bool>("shownotbuy"));
+        h.Press(Keys.X);
+        Assert.True(exiting);
     }
 
     [Fact]
