@@ -121,7 +121,7 @@ namespace gravity_game
                             }
                         }
                     }
-                    if (mouse.LeftButton == ButtonState.Pressed && mouse.Y >= 50 && lastselected == -1)
+                    if (mouse.LeftButton == ButtonState.Pressed && mouse.Y >= 50 + leoffset.Y && lastselected == -1)
                     {
                         tempoffset2 = world.offset;
                         for (tmp = world.numberofobs - 1; tmp >= 0; tmp--)

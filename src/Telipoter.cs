@@ -139,17 +139,26 @@ namespace gravity_game
                                 world.BestTimes[world.currentmapnum,1] = world.BestTimes[world.currentmapnum,0];
                                 world.BestTimes[world.currentmapnum,0] = time.TotalRealTime - world.leveltimestart;
 
+                                world.BestTimesName[world.currentmapnum, 2] = world.BestTimesName[world.currentmapnum, 1];
+                                world.BestTimesName[world.currentmapnum, 1] = world.BestTimesName[world.currentmapnum, 0];
+                                world.BestTimesName[world.currentmapnum, 0] = world.player1.name;
+
                             }
                             else if (world.BestTimes[world.currentmapnum,1] > time.TotalRealTime - world.leveltimestart | world.BestTimes[world.currentmapnum,1] == TimeSpan.Zero)
                             {
                                 world.BestTimes[world.currentmapnum,2] = world.BestTimes[world.currentmapnum,1];
                                 world.BestTimes[world.currentmapnum,1] = time.TotalRealTime - world.leveltimestart;
 
+                                world.BestTimesName[world.currentmapnum, 2] = world.BestTimesName[world.currentmapnum, 1];
+                                world.BestTimesName[world.currentmapnum, 1] = world.player1.name;
+
                             }
                             else if (world.BestTimes[world.currentmapnum,2] > time.TotalRealTime - world.leveltimestart | world.BestTimes[world.currentmapnum,2] == TimeSpan.Zero)
                             {
                                 world.BestTimes[world.currentmapnum,2] = time.TotalRealTime - world.leveltimestart;
                                 
+                                world.BestTimesName[world.currentmapnum, 2] = world.player1.name;
+
                             }
 
                             world.leveltimestart = time.TotalRealTime;

@@ -153,12 +153,10 @@ namespace gravity_game
                     {
                         lockit = true;
                     }
-                    startdelay = false;
                 }
+                startdelay = false;
+                laststate = ron;
             }
-
-
-            laststate = ron;
 
 
         }

@@ -769,7 +769,7 @@ namespace gravity_game
 
 			for (int c = 0; c < world.numberofplatforms; c++)
 			{
-                Vector2 dump = pos - world.platforms[c].pos + new Vector2((float)(world.platforms[c].sprite.Width / 2), (float)(world.platforms[c].sprite.Height / 2));
+                Vector2 dump = pos - world.platforms[c].pos - new Vector2((float)(world.platforms[c].sprite.Width / 2), (float)(world.platforms[c].sprite.Height / 2));
 				if (dump.Length() < 850.0)
 				{
 					getcol(ref world,ref c, 0, time);
@@ -790,7 +790,7 @@ namespace gravity_game
             {
                 if (world.npcs[c].alive)
                 {
-                    Vector2 dump = pos - world.npcs[c].pos + new Vector2((float)(world.npcs[c].sprite.Width / 2), (float)(world.npcs[c].sprite.Height / 2));
+                    Vector2 dump = pos - world.npcs[c].pos - new Vector2((float)(world.npcs[c].sprite.Width / 2), (float)(world.npcs[c].sprite.Height / 2));
                     if (dump.Length() < 100.0)
                     {
                         getcol(ref world, ref c, 3, time);
@@ -936,11 +936,11 @@ namespace gravity_game
 			}
 			if (this.isdown)
 			{
-				grav.Y = (float) (lift.lvl / 1) + 0.5f;
+				grav.Y = (float) (down.lvl / 1) + 0.5f;
 			}
 			if (this.isleft)
 			{
-				grav.X = -(right.lvl / 2f) - 0.5f;
+				grav.X = -(left.lvl / 2f) - 0.5f;
 			}
 			//addet to absolite polositional gravity.
 			worldgrav+= grav;
@@ -963,7 +963,7 @@ namespace gravity_game
 				vel.Y += (worldgrav.Y)/60;
 
 			}
-			if (ground[1] == false & worldgrav.Y < 0.5)
+			else if (ground[1] == false & worldgrav.Y < 0.5)
 			{
 				vel.Y += (worldgrav.Y) /60;
 

@@ -78,6 +78,8 @@ namespace gravity_game
                 world.switchs[i].lockit = switchs[i].lockit;
                 world.switchs[i].startdelay = switchs[i].startdelay;
                 world.switchs[i].laststate = switchs[i].laststate;
+                world.switchs[i].delaytimer = switchs[i].delaytimer;
+                world.switchs[i].switchtime = switchs[i].switchtime;
             }
             for (int i = 0; i < world.numberofgravfields; i++)
             {

@@ -190,7 +190,7 @@ namespace gravity_game
         {
             spritbatch.Draw(world.misstexture[14], new Vector2(250f, 150f), Color.White);
             spritbatch.DrawString(font, "Talk", new Vector2(350f, 170f), Color.White, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 1f);
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 5; i++)
 				if (Npcs[themob].lines[Npcs[themob].talking,i] != null)
 					spritbatch.DrawString(font, Npcs[themob].lines[Npcs[themob].talking,i], new Vector2(300f, 250 + (20*i)), Color.White);
              for (int i = 0; i < Npcs[themob].optpoint[(Npcs[themob].talking)]; i++)
@@ -208,7 +208,7 @@ namespace gravity_game
             if (kb.IsKeyDown(Keys.D2) & lastkb.IsKeyDown(Keys.D2) == false)
             {
                 lastkb = kb;
-                if (Npcs[themob].lines[Npcs[themob].talking,1] != null)
+                if (Npcs[themob].options[Npcs[themob].talking,1] != null)
                 {
                     Npcs[themob].defaltalk = Npcs[themob].startvalue[Npcs[themob].talking, 1];
                     Npcs[themob].talking = Npcs[themob].optlink[Npcs[themob].talking, 1];
@@ -221,7 +221,7 @@ namespace gravity_game
             if (kb.IsKeyDown(Keys.D3) & lastkb.IsKeyDown(Keys.D3) == false)
             {
                 lastkb = kb;
-                if (Npcs[themob].lines[Npcs[themob].talking,2] != null)
+                if (Npcs[themob].options[Npcs[themob].talking,2] != null)
                 {
                     Npcs[themob].defaltalk = Npcs[themob].startvalue[Npcs[themob].talking, 2];
                     Npcs[themob].talking = Npcs[themob].optlink[Npcs[themob].talking, 2];
@@ -234,7 +234,7 @@ namespace gravity_game
             if (kb.IsKeyDown(Keys.D4) & lastkb.IsKeyDown(Keys.D4) == false)
             {
                 lastkb = kb;
-                if (Npcs[themob].lines[Npcs[themob].talking,3] != null)
+                if (Npcs[themob].options[Npcs[themob].talking,3] != null)
                 {
                     Npcs[themob].defaltalk = Npcs[themob].startvalue[Npcs[themob].talking, 3];
                     Npcs[themob].talking = Npcs[themob].optlink[Npcs[themob].talking, 3];

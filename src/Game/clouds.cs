@@ -64,7 +64,7 @@ namespace gravity_game
                 
                 beenonscreen = false;
 
-                vel.X = inrand.Next(-30, -10) / 10;
+                vel.X = inrand.Next(-30, -10) / 20f;
             }
 
         }

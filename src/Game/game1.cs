@@ -165,7 +165,7 @@ namespace gravity_game
                     {
                         data.gamemobs = 50;
                     }
-                    if (world.version > 2.3f)
+                    if (data.version > 2.3f)
                     {
                         int temp = 0;
                         for (int a = 0; a < 40; a++)
@@ -863,6 +863,7 @@ namespace gravity_game
                     {
                         rot = rot + (vel.X + vel.Y) / 20;
                     }
+                    temp = world.grav;
                     for (i = 0; i < world.numberofgravfields; i++)
                     {
                         if (world.gravfields[i].on)
@@ -881,7 +882,7 @@ namespace gravity_game
                     {
                         vel.Y = vel.Y + ((float)temp.Y) / 60;
                     }
-                    if (!(ground[1]) & temp.Y < 0.5)
+                    else if (!(ground[1]) & temp.Y < 0.5)
                     {
                         vel.Y = vel.Y + ((float)temp.Y) / 60;
                     }
@@ -890,7 +891,7 @@ namespace gravity_game
                     {
                         vel.X = vel.X + ((float)temp.X) / 60;
                     }
-                    if (!(ground[3]) & temp.X > -0.5)
+                    else if (!(ground[3]) & temp.X > -0.5)
                     {
                         vel.X = vel.X + ((float)temp.X) / 60;
                     }
@@ -1026,7 +1027,7 @@ namespace gravity_game
                     {
                         vel.Y = vel.Y + ((float)temp.Y) / 60;
                     }
-                    if (!(ground[1]) & temp.Y < 0.5)
+                    else if (!(ground[1]) & temp.Y < 0.5)
                     {
                         vel.Y = vel.Y + ((float)temp.Y) / 60;
                     }
@@ -1035,7 +1036,7 @@ namespace gravity_game
                     {
                         vel.X = vel.X + ((float)temp.X) / 60;
                     }
-                    if (!(ground[3]) & temp.X > -0.5)
+                    else if (!(ground[3]) & temp.X > -0.5)
                     {
                         vel.X = vel.X + ((float)temp.X) / 60;
                     }

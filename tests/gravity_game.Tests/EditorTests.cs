@@ -57,6 +57,16 @@ public class EditorTests
         click(h, new Point(500, 150));
         Assert.Equal(1, w.numofturrets);
 
+        click(h, button(h, 7));
+        click(h, new Point(400, 300));
+        click(h, button(h, 3));
+        click(h, new Point(410, 310));
+        Assert.Equal(0, h.Get<int>("lastselected"));
+        h.Press(Keys.Space);
+        h.Press(Keys.Space);
+        Assert.Equal(2, w.regions[0].type);
+        click(h, new Point(700, 350));
+
         click(h, button(h, 3));
         Assert.Equal(0, h.Get<tempicon>("tmpicon").id);
         mouseat(h, 305, 255, ButtonState.Pressed);
@@ -101,5 +111,30 @@ public class EditorTests
         Assert.True(h.Get<bool>("gamemode"));
         Assert.Equal(2, w.numberofplatforms);
         Assert.Equal(1, w.numofturrets);
+    }
+
+    [Fact]
+    public void OlderLevelFilesLoadWithoutTheirNewerParts()
+    {
+        OwnProcess.Run(typeof(EditorTests), nameof(olderLevelFilesLoadWithoutTheirNewerParts));
+    }
+
+    public static void olderLevelFilesLoadWithoutTheirNewerParts()
+    {
+        GameHarness h = new GameHarness(false);
+        h.SignIn();
+        worldobject w = h.world;
+        Datuma older = new Datuma(ref w, 0);
+        older.Version = 1.3f;
+        older.tellmap = null;
+        older.tellnum = null;
+        new LevelData(ref older).Save(w.Maindevice, "older.xml");
+        w.numtels = 0;
+        new LevelData(ref older).Load("older.xml", ref w, true, w.Maindevice);
+        Assert.Equal(older.numoftells, w.numtels);
+
+        w.numtels = 0;
+        new LevelData(ref older).Load("older.xml", ref w, true, null);
+        Assert.Equal(1, w.numtels);
     }
 }

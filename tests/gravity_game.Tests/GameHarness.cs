@@ -29,7 +29,7 @@ public class GameHarness
         game.RunOneFrame();
     }
 
-    static List<Keys> heldkeys
+    public static List<Keys> heldkeys
     {
         get { return (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
     }

@@ -51,6 +51,11 @@ public class MenuTests
         }
         Assert.Equal(2, h.world.lvlselected);
 
+        h.Press(Keys.E);
+        h.Press(Keys.Enter);
+        Assert.True(h.Get<bool>("gamemenu")); // the next set of ten is still locked
+        h.Press(Keys.Q);
+
         h.Press(Keys.Back);
         Assert.Equal(0, h.Get<byte>("menulevel"));
     }
@@ -198,5 +203,19 @@ public class MenuTests
         Assert.Equal(3, next.world.player1.lift.lvl);
         Assert.Equal(new TimeSpan(0, 0, 1, 2, 300), next.world.BestTimes[4, 0]);
         Assert.Equal("somebody", next.world.BestTimesName[4, 0]);
+
+        // a profile saved by a version that kept no secrets still loads
+        worldobject w = next.world;
+        SaveGameData older = new SaveGameData(ref w);
+        older.version = 2.2f;
+        older.secrets = null;
+        older.LvlCompleat = 9;
+        using (FileStream stream = File.Open(h.SaveFile(w.player1.name + " Save", "savegame.sav"), FileMode.Create))
+        {
+            new System.Xml.Serialization.XmlSerializer(typeof(SaveGameData)).Serialize(stream, older);
+        }
+        w.player1.load(ref w);
+        Assert.Equal(9, w.player1.LvlCompleat);
+        Assert.Equal(3, w.player1.lift.lvl);
     }
 }

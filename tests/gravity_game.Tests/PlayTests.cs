@@ -45,6 +45,18 @@ public class PlayTests
         p.staminer.amount = 0;
         h.Hold(new[] { Keys.W }, 1);
         Assert.False(p.islift);
+
+        p.staminer.amount = p.staminer.maxamout;
+        p.down.lvl = 3;
+        p.left.lvl = 5;
+        GameHarness.heldkeys.Add(Keys.S);
+        h.Frames(1);
+        Assert.Equal(3.5f, p.grav.Y);
+        GameHarness.heldkeys.Remove(Keys.S);
+        GameHarness.heldkeys.Add(Keys.A);
+        h.Frames(1);
+        Assert.Equal(-3f, p.grav.X);
+        GameHarness.heldkeys.Remove(Keys.A);
     }
 
     [Fact]
@@ -126,6 +138,21 @@ public class PlayTests
         Assert.Equal(TimeSpan.FromSeconds(20), w.player1.pb[5]);
         Assert.Equal(TimeSpan.FromSeconds(40), w.player1.lasttime[5]);
         Assert.Equal(8, w.player1.LvlCompleat);
+
+        // a teleporter to another map records the time of the map it leaves, with the name beside it
+        teliporters door = new teliporters(w.misstexture[0], new Vector2(5, 5));
+        door.mapname = "next.xml";
+        for (int i = 0; i < 3; i++)
+        {
+            w.currentmapnum = 7;
+            w.player1.name = names[i];
+            w.leveltimestart = TimeSpan.Zero;
+            GameTime time = new GameTime(TimeSpan.FromSeconds(seconds[i]), TimeSpan.Zero);
+            bool gamemenu = false, gamemode = true;
+            door.teliport(ref w.player1, ref w, ref time, ref gamemenu, ref gamemode);
+        }
+        Assert.Equal(TimeSpan.FromSeconds(20), w.BestTimes[7, 0]);
+        Assert.Equal(new[] { "b", "c", "a" }, new[] { w.BestTimesName[7, 0], w.BestTimesName[7, 1], w.BestTimesName[7, 2] });
     }
 
     [Fact]
@@ -234,8 +261,13 @@ public class PlayTests
         GameHarness h = inlevel();
         worldobject w = h.world;
         w.npcs[0] = new npc(w.mobtexturs[0], 0, new Vector2(w.player1.pos.X - 120, w.platforms[0].pos.Y - w.mobtexturs[0].Height), "Mark");
-        w.numofnpcs = 1;
+        w.npcs[1] = new npc(w.mobtexturs[0], 0, new Vector2(500, w.platforms[0].pos.Y - w.mobtexturs[0].Height), "Mark");
+        w.gravfields[0] = new gravityfield(new Rectangle(480, 0, 100, 400), new Vector2(0, -20));
+        w.numberofgravfields = 1;
+        w.numofnpcs = 2;
         float x = w.npcs[0].pos.X;
+        h.Frames(1);
+        Assert.InRange(w.npcs[1].vel.Y, -0.2f, -0.1f); // (9.81 - 20) / 60 a frame, the field counted once
         h.Frames(5);
         Assert.True(w.npcs[0].pos.X > x);
         for (int i = 0; i < 120 && w.player1.alive; i++)
@@ -268,6 +300,17 @@ public class PlayTests
         w.switchs[0].pos.X += 300;
         w.switchs[0].rect.X += 300;
         h.Frames(2);
+        Assert.False(w.gravfields[0].on);
+
+        // a switch with a delay turns on once the player has stood on it that long, and off after he leaves
+        w.switchs[0].delay = 100;
+        w.switchs[0].pos.X -= 300;
+        w.switchs[0].rect.X -= 300;
+        h.Frames(12);
+        Assert.True(w.gravfields[0].on);
+        w.switchs[0].pos.X += 300;
+        w.switchs[0].rect.X += 300;
+        h.Frames(20);
         Assert.False(w.gravfields[0].on);
     }
 

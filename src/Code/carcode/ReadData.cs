@@ -189,7 +189,7 @@ namespace gravity_game
                 {
                     container = device.OpenContainer("Levels");
                 }
-                if (loadfromstoragedevice)
+                if (!(device == null) & loadfromstoragedevice)
                 {
                     path = Path.Combine(container.Path, file);
                 }
@@ -248,7 +248,7 @@ namespace gravity_game
                     world.tels[c] = new teliporters(world.misstexture[0], new Vector2(Level.trect[c].X, Level.trect[c].Y));
                     world.tels[c].pos = Level.trect[c];
                     world.tels[c].tel_to = Level.ttel_to[c];
-                    if (world.version >= 1.4f)
+                    if (Level.Version >= 1.4f)
                     {
                         world.tels[c].mapname = Level.tellmap[c];
                         world.tels[c].num = Level.tellnum[c];

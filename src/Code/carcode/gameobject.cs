@@ -287,7 +287,7 @@ namespace gravity_game
             groundstate[3] = false;
             for (int c = 0; c < world.numberofplatforms; c++)
             {
-                 dump1 = pos - world.platforms[c].pos + new Vector2((float)(world.platforms[c].sprite.Width / 2), (float)(world.platforms[c].sprite.Height / 2));
+                 dump1 = pos - world.platforms[c].pos - new Vector2((float)(world.platforms[c].sprite.Width / 2), (float)(world.platforms[c].sprite.Height / 2));
                 if (dump1.Length() < 850 && numofcol < 3)
                 {
                     getcol(ref world,ref c, 0, time);
@@ -309,7 +309,7 @@ namespace gravity_game
             {
                 if (world.npcs[c].alive)
                 {
-                    dump1 = pos - world.npcs[c].pos + new Vector2((float)(world.npcs[c].sprite.Width / 2), (float)(world.npcs[c].sprite.Height / 2));
+                    dump1 = pos - world.npcs[c].pos - new Vector2((float)(world.npcs[c].sprite.Width / 2), (float)(world.npcs[c].sprite.Height / 2));
                     if (dump1.Length() < 150)
                     {
                         getcol(ref world,ref c, 3, time);
@@ -360,7 +360,7 @@ namespace gravity_game
                 vel.Y += (netgrav.Y / 60);
             }
             
-            if (!ground[1] & netgrav.Y < .5)
+            else if (!ground[1] & netgrav.Y < .5)
             {
                 vel.Y += (netgrav.Y / 60);
             }
@@ -368,7 +368,7 @@ namespace gravity_game
             {
                 vel.X += (netgrav.X / 60);
             }
-            if (!ground[3] & netgrav.X > -.5)
+            else if (!ground[3] & netgrav.X > -.5)
             {
                 vel.X += (netgrav.X / 60);
             }

@@ -297,7 +297,7 @@ namespace gravity_game
                             }
                         }
                     }
-                    if (!kb.IsKeyDown(Keys.Delete) | pad.Buttons.Y == ButtonState.Released)
+                    if (!kb.IsKeyDown(Keys.Delete) & pad.Buttons.Y == ButtonState.Released)
                     {
                         deltod = false;
                     }
@@ -442,7 +442,6 @@ namespace gravity_game
                                 world.regions[lastselected].type = 0;
                             }
                         }
-                        world.regions[lastselected].type = 1;
                     }
 
                     if (!(lastselected == -1) & typeselected == 3)

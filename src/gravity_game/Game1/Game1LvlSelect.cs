@@ -33,10 +33,6 @@ namespace gravity_game
             spriteBatch.DrawString(bigfont, leveltypes, new Vector2(90 * scale2.X, 40 * scale2.Y) + lvlmenuoffset, Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
             int count = 0;
             int g = 0;
-            if (world.lvlselected >= (world.player1.LvlCompleat))
-            {
-                world.lvlselected = -1;
-            }
               if (kb.IsKeyDown(Keys.Up) & menukey.IsKeyUp(Keys.Up) && world.lvlselected >= 5 || pad.ThumbSticks.Left.Y >= 0.8f && lastpad.ThumbSticks.Left.Y < 0.8f && world.lvlselected >= 5 || pad.DPad.Up == ButtonState.Pressed)
             {
                 if (lastpad.DPad.Up == ButtonState.Released&& world.lvlselected >= 5)
@@ -181,6 +177,10 @@ namespace gravity_game
                     world.player1.forcedown.lvl = 2;
                     world.player1.sense.lvl = 5;
                 }
+            }
+            if (world.lvlselected + (levelset * maxclounds) >= (world.player1.LvlCompleat))
+            {
+                world.lvlselected = -1;
             }
             if ((kb.IsKeyDown(Keys.Enter) & menukey.IsKeyUp(Keys.Enter) & world.lvlselected != -1) || (pad.Buttons.A == ButtonState.Pressed && lastpad.Buttons.A!=ButtonState.Pressed && world.lvlselected!=-1))
             {

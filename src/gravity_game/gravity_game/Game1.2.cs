@@ -49,7 +49,7 @@ namespace gravity_game
                                 bool used = false;
                                 for (int i = 0; i < world.numberofgravfields; i++)
                                 {
-                                    if (world.gravfields[i].grav.X == 0.9876543f)
+                                    if (world.gravfields[i].grav.X == -0.9876543f)
                                     {
                                         used = true;
                                         world.gravfields[i] = new gravityfield(new Rectangle(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y, 50, 50), new Vector2(0, 0));
@@ -332,7 +332,7 @@ namespace gravity_game
                             {
                                 tmpicon.numof = buttons[i].num;
                                 tmpicon.id = buttons[i].id;
-                                if (numselect >= tmpicon.numof - 1) numselect = 0;
+                                if (numselect > tmpicon.numof - 1) numselect = 0;
                                 if (numselect < 0) numselect = 0;
                                 tmpicon.changeicon(world.platformtextures[numselect]);
                             }
@@ -341,7 +341,7 @@ namespace gravity_game
                                 {
                                     tmpicon.numof = buttons[i].num;
                                     tmpicon.id = buttons[i].id;
-                                    if (numselect >= tmpicon.numof - 1) numselect = 0;
+                                    if (numselect > tmpicon.numof - 1) numselect = 0;
                                     if (numselect < 0) numselect = 0;
                                     tmpicon.changeicon(world.objtextures[numselect]);
                                 }

@@ -357,7 +357,8 @@ namespace gravity_game
 			if(time.Milliseconds > 0 | time.Seconds > 0 | time.Minutes > 0 | time.Hours > 0)
 			{
 				ss = "";
-				if(time.Milliseconds < 10)ss = "0";
+				if(time.Milliseconds < 100)ss = "0";
+				if(time.Milliseconds < 10)ss = "00";
 				ss += time.Milliseconds;
 			}
 			sreturn += ss;

@@ -41,7 +41,7 @@ namespace gravity_game
             topbar.Height = (int)((70) * world.scale.Y);
             botbar = viewport;
             botbar.Height = (int)((50) * world.scale.Y);
-            botbar.Y = viewport.Height - 50;
+            botbar.Y = viewport.Height - botbar.Height;
             topbar.Height += (int)leoffset.Y;
             // Load Imgs
             font1 = Content.Load<SpriteFont>("fonts\\spritefont1"); // main menu font
@@ -63,7 +63,7 @@ namespace gravity_game
             texs[7] = Content.Load<Texture2D>("imgs\\backdrops\\clound8");
             Clouds = new clouds[maxclounds];
             int index = 0;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < 4; i++)
             {
                 for (int j = 0; j < 2; j++)
                 {

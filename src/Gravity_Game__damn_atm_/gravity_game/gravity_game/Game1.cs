@@ -78,7 +78,7 @@ namespace gravity_game
                     spriteBatch.Draw(world.misstexture[0], b, Color.White);
                 }
 
-                spriteBatch.DrawString(font1,i.ToString()+"/"+world.tels[i].tel_to.ToString(),world.tels[i].pos + world.offset,Color.White);
+                spriteBatch.DrawString(font1,i.ToString()+"/"+world.tels[i].tel_to.ToString(),(world.tels[i].pos + world.offset) * LevelEditorZoom,Color.White);
             }
            
 
@@ -208,7 +208,7 @@ namespace gravity_game
             //auto turret cone thing
             for (int i = 0; i < world.numofturrets; i++)
             {
-                spriteBatch.Draw(world.misstexture[13], new Rectangle((int)(world.turrets[i].pos.X - world.turrets[i].proxsimity + world.offset.X + 15), (int)(world.turrets[i].pos.Y - world.turrets[i].proxsimity + world.offset.Y + 20), world.turrets[i].proxsimity * 2, world.turrets[i].proxsimity * 2), new Color(255, 255, 255, 50));
+                spriteBatch.Draw(world.misstexture[13], new Rectangle((int)((world.turrets[i].pos.X - world.turrets[i].proxsimity + world.offset.X + 15) * LevelEditorZoom), (int)((world.turrets[i].pos.Y - world.turrets[i].proxsimity + world.offset.Y + 20) * LevelEditorZoom), (int)(world.turrets[i].proxsimity * 2 * LevelEditorZoom), (int)(world.turrets[i].proxsimity * 2 * LevelEditorZoom)), new Color(255, 255, 255, 50));
             }
 
 
@@ -351,11 +351,11 @@ namespace gravity_game
             //draw red x on the under contruction ones
             if (world.gamemaxplatforms == 0)
             {
-                spriteBatch.Draw(world.misstexture[19], buttons[0].pos * scale2 + leoffset, Color.Red);
+                spriteBatch.Draw(world.misstexture[19], buttons[0].pos + leoffset, Color.Red);
             }
             if (world.gamemaxobjs == 0)
             {
-                spriteBatch.Draw(world.misstexture[19], buttons[1].pos * scale2 + leoffset, Color.Red);
+                spriteBatch.Draw(world.misstexture[19], buttons[1].pos + leoffset, Color.Red);
             }
             if (world.gamemaxgravfields == 0)
             {

@@ -36,7 +36,7 @@ namespace gravity_game
             }
             if (time.TotalGameTime.TotalMilliseconds / 10d > 300 & time.TotalGameTime.TotalMilliseconds / 10d <= 510)
             {
-                spriteBatch.Draw(world.misstexture[15], new Rectangle(0, 0, viewport.Width, viewport.Height), new Color(255, 255, 255, (int)(((time.TotalGameTime.TotalMilliseconds) - 300) / 10d)));
+                spriteBatch.Draw(world.misstexture[15], new Rectangle(0, 0, viewport.Width, viewport.Height), new Color(255, 255, 255, (int)(((time.TotalGameTime.TotalMilliseconds) - 3000) / 10d)));
             }
             if (time.TotalGameTime.TotalMilliseconds / 10d > 510)
             {
