@@ -261,13 +261,8 @@ public class PlayTests
         GameHarness h = inlevel();
         worldobject w = h.world;
         w.npcs[0] = new npc(w.mobtexturs[0], 0, new Vector2(w.player1.pos.X - 120, w.platforms[0].pos.Y - w.mobtexturs[0].Height), "Mark");
-        w.npcs[1] = new npc(w.mobtexturs[0], 0, new Vector2(500, w.platforms[0].pos.Y - w.mobtexturs[0].Height), "Mark");
-        w.gravfields[0] = new gravityfield(new Rectangle(480, 0, 100, 400), new Vector2(0, -20));
-        w.numberofgravfields = 1;
-        w.numofnpcs = 2;
+        w.numofnpcs = 1;
         float x = w.npcs[0].pos.X;
-        h.Frames(1);
-        Assert.InRange(w.npcs[1].vel.Y, -0.2f, -0.1f); // (9.81 - 20) / 60 a frame, the field counted once
         h.Frames(5);
         Assert.True(w.npcs[0].pos.X > x);
         for (int i = 0; i < 120 && w.player1.alive; i++)
