@@ -190,7 +190,7 @@ namespace gravity_game
                                     tempoffset.X = world.turrets[tmp].rect.X - mouse.X;
                                     tempoffset.Y = world.turrets[tmp].rect.Y - mouse.Y;
                                     selected = tmp;
-                                    typeselected = maxclounds;
+                                    typeselected = 10;
                                     tmpbool = true;
                                     break;
                                 }
@@ -352,7 +352,7 @@ namespace gravity_game
                     world.switchs[selected].rect.X = (int)world.switchs[selected].pos.X;
                     world.switchs[selected].rect.Y = (int)world.switchs[selected].pos.Y;
                 }
-                if (typeselected == maxclounds)
+                if (typeselected == 10)
                 {
                     world.turrets[selected].pos.X = mouse.X + (int)(tempoffset.X + tempoffset2.X - world.offset.X);
                     world.turrets[selected].pos.Y = mouse.Y + (int)(tempoffset.Y + tempoffset2.Y - world.offset.Y);

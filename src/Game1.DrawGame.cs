@@ -121,7 +121,7 @@ namespace gravity_game
 								}
 								else
 								{
-									for(int j = 0; j < maxclounds; j++)
+									for(int j = 0; j < 10; j++)
 									{
 										if(tut.dist[j,world.regions[i].id] == null)break;
 										spriteBatch.DrawString(tutfont,tut.dist[j,world.regions[i].id],new Vector2(200,200+(j*30))*scale2,Color.White,0,Vector2.Zero,scale2,SpriteEffects.None,0);
@@ -132,7 +132,7 @@ namespace gravity_game
 							{
 								if(!world.player1.senceuseb)
 								{
-									for(int j = 0; j < maxclounds; j++)
+									for(int j = 0; j < 10; j++)
 									{
 										if(tut.dist[j,32] == null)break;
 										spriteBatch.DrawString(tutfont,tut.dist[j,32],new Vector2(200,200+(j*30))*scale2,Color.White,0,Vector2.Zero,scale2,SpriteEffects.None,0);
@@ -140,7 +140,7 @@ namespace gravity_game
 								}
 								else
 								{
-									for(int j = 0; j < maxclounds; j++)
+									for(int j = 0; j < 10; j++)
 									{
 										if(tut.dist[j,world.regions[i].id] == null)break;
 										spriteBatch.DrawString(tutfont,tut.dist[j,world.regions[i].id],new Vector2(200,200+(j*30))*scale2,Color.White,0,Vector2.Zero,scale2,SpriteEffects.None,0);
@@ -149,7 +149,7 @@ namespace gravity_game
 							}
 							else
 							{
-								for(int j = 0; j < maxclounds; j++)
+								for(int j = 0; j < 10; j++)
 								{
 									if(tut.dist[j,world.regions[i].id] == null)break;
 									spriteBatch.DrawString(tutfont,tut.dist[j,world.regions[i].id],new Vector2(200,200+(j*30))*scale2,Color.White,0,Vector2.Zero,scale2,SpriteEffects.None,0);
@@ -256,7 +256,7 @@ namespace gravity_game
 						world.AudioEngine.soundBank.PlayCue("unlock");
 					}
 				
-					if(world.regions[i].id == 30 & !world.secrets[world.currentmapnum,maxclounds] & world.secretsuse[world.currentmapnum,maxclounds])
+					if(world.regions[i].id == 30 & !world.secrets[world.currentmapnum,10] & world.secretsuse[world.currentmapnum,10])
 					{
 						Scripts.UnlockSecretst(ref world,world.currentmapnum,world.regions[i].id-20,menufont,spriteBatch,viewport);
 						world.regions[i].show = false;

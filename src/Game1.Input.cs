@@ -182,7 +182,7 @@ namespace gravity_game
                             world.switchs[lastselected].defalt = !world.switchs[lastselected].defalt;
                         }
                     }
-                    if (typeselected == maxclounds & !(lastselected == -1))
+                    if (typeselected == 10 & !(lastselected == -1))
                     {
                         if (kb.IsKeyDown(Keys.Up))
                         {
@@ -236,9 +236,9 @@ namespace gravity_game
                         {
                             world.turrets[lastselected].speed = 15;
                         }
-                        if (world.turrets[lastselected].firerate < maxclounds)
+                        if (world.turrets[lastselected].firerate < 10)
                         {
-                            world.turrets[lastselected].firerate = maxclounds;
+                            world.turrets[lastselected].firerate = 10;
                         }
                     }
                     if (typeselected == 11 & !(lastselected == -1))
@@ -529,13 +529,13 @@ namespace gravity_game
                                 world.gravfields[lastselected].rect.Width += (int)(pad.ThumbSticks.Right.X * 10 * (pad.Triggers.Right + 1) * (pad.Triggers.Left + 1));
                                 world.gravfields[lastselected].rect.Height -= (int)(pad.ThumbSticks.Right.Y * 10 * (pad.Triggers.Right + 1) * (pad.Triggers.Left + 1));
                             }
-                            if (world.gravfields[lastselected].rect.Width < maxclounds)
+                            if (world.gravfields[lastselected].rect.Width < 10)
                             {
-                                world.gravfields[lastselected].rect.Width = maxclounds;
+                                world.gravfields[lastselected].rect.Width = 10;
                             }
-                            if (world.gravfields[lastselected].rect.Height < maxclounds)
+                            if (world.gravfields[lastselected].rect.Height < 10)
                             {
-                                world.gravfields[lastselected].rect.Height = maxclounds;
+                                world.gravfields[lastselected].rect.Height = 10;
                             }
                         }
                     }

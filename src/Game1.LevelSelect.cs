@@ -42,9 +42,9 @@ namespace gravity_game
             }
               if (!Guide.IsTrialMode)
               {
-                  if (kb.IsKeyDown(Keys.Down) & menukey.IsKeyUp(Keys.Down) && world.lvlselected + 5 < world.player1.LvlCompleat - (levelset * maxclounds) || pad.ThumbSticks.Left.Y <= -0.8f && lastpad.ThumbSticks.Left.Y > -0.8f && world.lvlselected + 5 < world.player1.LvlCompleat - (levelset * maxclounds) || pad.DPad.Down == ButtonState.Pressed)
+                  if (kb.IsKeyDown(Keys.Down) & menukey.IsKeyUp(Keys.Down) && world.lvlselected + 5 < world.player1.LvlCompleat - (levelset * 10) || pad.ThumbSticks.Left.Y <= -0.8f && lastpad.ThumbSticks.Left.Y > -0.8f && world.lvlselected + 5 < world.player1.LvlCompleat - (levelset * 10) || pad.DPad.Down == ButtonState.Pressed)
                   {
-                      if (lastpad.DPad.Down == ButtonState.Released && world.lvlselected + 5  < world.player1.LvlCompleat - (levelset* maxclounds))
+                      if (lastpad.DPad.Down == ButtonState.Released && world.lvlselected + 5  < world.player1.LvlCompleat - (levelset* 10))
                       {
                           world.lvlselected += 5;
                       }
@@ -80,10 +80,10 @@ namespace gravity_game
                     }
                 }
             }
-            if (kb.IsKeyDown(Keys.Right) & menukey.IsKeyUp(Keys.Right) && world.lvlselected + 1 < world.player1.LvlCompleat - (levelset * maxclounds) || pad.ThumbSticks.Left.X > 0.8f && lastpad.ThumbSticks.Left.X <= 0.8f && world.lvlselected + 1 < world.player1.LvlCompleat - (levelset * maxclounds) || pad.DPad.Right == ButtonState.Pressed)
+            if (kb.IsKeyDown(Keys.Right) & menukey.IsKeyUp(Keys.Right) && world.lvlselected + 1 < world.player1.LvlCompleat - (levelset * 10) || pad.ThumbSticks.Left.X > 0.8f && lastpad.ThumbSticks.Left.X <= 0.8f && world.lvlselected + 1 < world.player1.LvlCompleat - (levelset * 10) || pad.DPad.Right == ButtonState.Pressed)
             {
 
-                if (lastpad.DPad.Right == ButtonState.Released && world.lvlselected + 1 <  world.player1.LvlCompleat - (levelset * maxclounds))
+                if (lastpad.DPad.Right == ButtonState.Released && world.lvlselected + 1 <  world.player1.LvlCompleat - (levelset * 10))
                 {
                     world.AudioEngine.soundBank.PlayCue("menuclick1");
                     world.lvlselected++;
@@ -178,7 +178,7 @@ namespace gravity_game
                     world.player1.sense.lvl = 5;
                 }
             }
-            if (world.lvlselected + (levelset * maxclounds) >= (world.player1.LvlCompleat))
+            if (world.lvlselected + (levelset * 10) >= (world.player1.LvlCompleat))
             {
                 world.lvlselected = -1;
             }
@@ -192,7 +192,7 @@ namespace gravity_game
                 world.player1.vel = Vector2.Zero;
 
                 tempgrav = Vector2.Zero;
-                world.lastlevelselect = world.lvlselected + (maxclounds * levelset);
+                world.lastlevelselect = world.lvlselected + (10 * levelset);
                 switch (world.lastlevelselect)
                 {
 
@@ -231,7 +231,7 @@ namespace gravity_game
                 Datuma compstart = new Datuma(ref world, 0);
 
                 LevelData loadlvl = new LevelData(ref compstart);
-                int levelnumber = world.lvlselected + (maxclounds * levelset);
+                int levelnumber = world.lvlselected + (10 * levelset);
                 if (!Guide.IsTrialMode)
                 {
                     if (world.yourlevels == false)
@@ -276,14 +276,14 @@ namespace gravity_game
                     count++;
 
 
-                    if (world.player1.LvlCompleat - (levelset * maxclounds) < count)
+                    if (world.player1.LvlCompleat - (levelset * 10) < count)
                     {
                         spriteBatch.Draw(world.misstexture[8], new Rectangle((int)(scale2.X * (h * 210 + 115) + lvlmenuoffset.X), (int)(scale2.Y * (i * 170 + 200 + lvlmenuoffset.Y)),
                         (int)(world.misstexture[8].Width * scale2.X), (int)(world.misstexture[8].Height * scale2.Y)), new Color(8, 255, 0, 70));
                     }
                     else if (world.lvlselected == count - 1)
                     {
-                        if (world.CompleatedLevels[count-1+(levelset*maxclounds)]==true)
+                        if (world.CompleatedLevels[count-1+(levelset*10)]==true)
                         {
                             spriteBatch.Draw(world.misstexture[24], new Rectangle((int)(scale2.X * (h * 210 + 115) + lvlmenuoffset.X), (int)(scale2.Y * (i * 170 + 200 + lvlmenuoffset.Y)), (int)(world.misstexture[8].Width * scale2.X), (int)(world.misstexture[8].Height * scale2.Y)),
                            new Color(40, 40, 200, (240)));
@@ -296,7 +296,7 @@ namespace gravity_game
                     }
                     else 
                     {
-                        if (world.CompleatedLevels[count - 1 + (levelset * maxclounds)] == true)
+                        if (world.CompleatedLevels[count - 1 + (levelset * 10)] == true)
                         {
                             spriteBatch.Draw(world.misstexture[24], new Rectangle((int)(scale2.X * (h * 210 + 115) + lvlmenuoffset.X), (int)(scale2.Y * (i * 170 + 200 + lvlmenuoffset.Y)), (int)(world.misstexture[8].Width * scale2.X), (int)(world.misstexture[8].Height * scale2.Y)),
                            new Color((byte)80, (byte)255, (byte)71, (byte)240));
@@ -309,17 +309,17 @@ namespace gravity_game
                     }
 
 
-                    spriteBatch.DrawString(LevelMenuFont, "Level: " + ((maxclounds * levelset) + count).ToString(), new Vector2(((h * 210 + 160)*scale2.X), ((i * 170 + 210 + lvlmenuoffset.Y)*scale2.Y)), Color.LightGreen,0f,Vector2.Zero,scale2,SpriteEffects.None,0f);
+                    spriteBatch.DrawString(LevelMenuFont, "Level: " + ((10 * levelset) + count).ToString(), new Vector2(((h * 210 + 160)*scale2.X), ((i * 170 + 210 + lvlmenuoffset.Y)*scale2.Y)), Color.LightGreen,0f,Vector2.Zero,scale2,SpriteEffects.None,0f);
 
-                    if (world.player1.LvlCompleat - (levelset * maxclounds) >= count)
+                    if (world.player1.LvlCompleat - (levelset * 10) >= count)
                     {
 
                         spriteBatch.DrawString(LevelMenuFont, "Best Time: ", new Vector2(scale2.X * (h * 210 + 130), scale2.Y * (i * 170 + 240 + lvlmenuoffset.Y)), Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
-                        spriteBatch.DrawString(LevelMenuFont, outtimespan(world.BestTimes[world.yourlevelsoffset + count - 1 + (levelset * maxclounds), 0]), new Vector2(scale2.X * (h * 210 + 130), scale2.Y * (i * 170 + 260 + lvlmenuoffset.Y)), Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
+                        spriteBatch.DrawString(LevelMenuFont, outtimespan(world.BestTimes[world.yourlevelsoffset + count - 1 + (levelset * 10), 0]), new Vector2(scale2.X * (h * 210 + 130), scale2.Y * (i * 170 + 260 + lvlmenuoffset.Y)), Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
                         spriteBatch.DrawString(LevelMenuFont, "Name: ", new Vector2(scale2.X * (h * 210 + 130), scale2.Y * (i * 170 + 300 + lvlmenuoffset.Y)), Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
-                        if (world.BestTimesName[world.yourlevelsoffset + count - 1 + (levelset * maxclounds), 0] != null)
+                        if (world.BestTimesName[world.yourlevelsoffset + count - 1 + (levelset * 10), 0] != null)
                         {
-                            spriteBatch.DrawString(LevelMenuFont, world.BestTimesName[world.yourlevelsoffset + count - 1 + (levelset * maxclounds), 0], new Vector2(scale2.X * (h * 210 + 130), scale2.Y * (i * 170 + 320 + lvlmenuoffset.Y)), Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
+                            spriteBatch.DrawString(LevelMenuFont, world.BestTimesName[world.yourlevelsoffset + count - 1 + (levelset * 10), 0], new Vector2(scale2.X * (h * 210 + 130), scale2.Y * (i * 170 + 320 + lvlmenuoffset.Y)), Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
 
                         }
                     }
@@ -347,11 +347,11 @@ namespace gravity_game
                     }
                     for (int j = 0; j < 17; j++)
                     {
-                        if (world.secrets[world.lvlselected + (levelset * maxclounds), j] == true)
+                        if (world.secrets[world.lvlselected + (levelset * 10), j] == true)
                         {
                             h++;
                         }
-                        if (world.secretsuse[world.lvlselected + (levelset * maxclounds), j] == true)
+                        if (world.secretsuse[world.lvlselected + (levelset * 10), j] == true)
                         {
                             g++;
                         }
@@ -390,9 +390,9 @@ namespace gravity_game
                     for (int j = 0; j < 17; j++)
                     {
 
-                        if (world.secretsuse[world.lvlselected + (levelset * maxclounds), j] == true)
+                        if (world.secretsuse[world.lvlselected + (levelset * 10), j] == true)
                         {
-                            if (world.secrets[world.lvlselected + (levelset * maxclounds), j] == false)
+                            if (world.secrets[world.lvlselected + (levelset * 10), j] == false)
                             {
                                 spriteBatch.DrawString(LevelMenuFont, secretdis[j], new Vector2((130) * scale2.X, (570 + (here)) * scale2.Y) + lvlmenuoffset, Color.Yellow,0f,Vector2.Zero,scale2,SpriteEffects.None,0f);
                             }
@@ -414,22 +414,22 @@ namespace gravity_game
 
                 for (int j = 0; j < 3; j++)
                 {
-                    spriteBatch.DrawString(LevelMenuFont, (1 + j).ToString() + "# " + world.BestTimesName[world.lvlselected + (levelset * maxclounds) + world.yourlevelsoffset, j] + " " + outtimespan(world.BestTimes[world.lvlselected + (levelset * maxclounds) + world.yourlevelsoffset, j]), new Vector2(scale2.X * 500, scale2.Y * ((j * 30) + 570)) + lvlmenuoffset, Color.White, 0f, Vector2.Zero,scale2, SpriteEffects.None, 0f);
+                    spriteBatch.DrawString(LevelMenuFont, (1 + j).ToString() + "# " + world.BestTimesName[world.lvlselected + (levelset * 10) + world.yourlevelsoffset, j] + " " + outtimespan(world.BestTimes[world.lvlselected + (levelset * 10) + world.yourlevelsoffset, j]), new Vector2(scale2.X * 500, scale2.Y * ((j * 30) + 570)) + lvlmenuoffset, Color.White, 0f, Vector2.Zero,scale2, SpriteEffects.None, 0f);
 
                 }
-                spriteBatch.DrawString(LevelMenuFont, "Personal Best: " + outtimespan(world.player1.pb[world.lvlselected + (levelset * maxclounds) + world.yourlevelsoffset]), new Vector2(850 * scale2.X, 570 * scale2.Y) + lvlmenuoffset, Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
-                spriteBatch.DrawString(LevelMenuFont, "Last Speed Run: " + outtimespan(world.player1.lasttime[world.lvlselected + (levelset * maxclounds) + world.yourlevelsoffset]), new Vector2(850 * scale2.X, 630 * scale2.Y) + lvlmenuoffset, Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(LevelMenuFont, "Personal Best: " + outtimespan(world.player1.pb[world.lvlselected + (levelset * 10) + world.yourlevelsoffset]), new Vector2(850 * scale2.X, 570 * scale2.Y) + lvlmenuoffset, Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(LevelMenuFont, "Last Speed Run: " + outtimespan(world.player1.lasttime[world.lvlselected + (levelset * 10) + world.yourlevelsoffset]), new Vector2(850 * scale2.X, 630 * scale2.Y) + lvlmenuoffset, Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
             }
             else
             {
                 spriteBatch.DrawString(LevelMenuFont, "Best Times", new Vector2((500) * scale2.X, (545) * scale2.Y) + lvlmenuoffset, Color.LightGreen, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
                 for (int j = 0; j < 3; j++)
                 {
-                    spriteBatch.DrawString(LevelMenuFont, (1 + j).ToString() + "# " + world.BestTimesName[world.lvlselected + (levelset * maxclounds) + world.yourlevelsoffset, j] + " " + outtimespan(world.BestTimes[world.lvlselected + (levelset * maxclounds) + world.yourlevelsoffset, j]), new Vector2(scale2.X * 500, scale2.Y * ((j * 30) + 570)) + lvlmenuoffset, Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
+                    spriteBatch.DrawString(LevelMenuFont, (1 + j).ToString() + "# " + world.BestTimesName[world.lvlselected + (levelset * 10) + world.yourlevelsoffset, j] + " " + outtimespan(world.BestTimes[world.lvlselected + (levelset * 10) + world.yourlevelsoffset, j]), new Vector2(scale2.X * 500, scale2.Y * ((j * 30) + 570)) + lvlmenuoffset, Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
 
                 }
-                spriteBatch.DrawString(LevelMenuFont, "Personal Best: " + outtimespan(world.player1.pb[world.lvlselected + (levelset * maxclounds) + world.yourlevelsoffset]), new Vector2(850 * scale2.X, 570 * scale2.Y) + lvlmenuoffset, Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
-                spriteBatch.DrawString(LevelMenuFont, "Last Speed Run: " + outtimespan(world.player1.lasttime[world.lvlselected + (levelset * maxclounds) + world.yourlevelsoffset]), new Vector2(850 * scale2.X, 630 * scale2.Y) + lvlmenuoffset, Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(LevelMenuFont, "Personal Best: " + outtimespan(world.player1.pb[world.lvlselected + (levelset * 10) + world.yourlevelsoffset]), new Vector2(850 * scale2.X, 570 * scale2.Y) + lvlmenuoffset, Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(LevelMenuFont, "Last Speed Run: " + outtimespan(world.player1.lasttime[world.lvlselected + (levelset * 10) + world.yourlevelsoffset]), new Vector2(850 * scale2.X, 630 * scale2.Y) + lvlmenuoffset, Color.White, 0f, Vector2.Zero, scale2, SpriteEffects.None, 0f);
             }
 
             spriteBatch.Draw(world.buttontextures[4], new Vector2(scale2.X* (130), scale2.Y* (800 / 5)) + lvlmenuoffset, null, Color.White, 0f, Vector2.Zero, scale2,SpriteEffects.None, 0f);

@@ -141,7 +141,7 @@ namespace gravity_game
             spriteBatch.DrawString(LevelMenuFont, "complete 10 Levels: ", (new Vector2(620, 370)) * scale2,
            Color.White, 0.0f, Vector2.Zero, scale2, SpriteEffects.None, 0.0f);
 
-            if (levelscompleate >= maxclounds)
+            if (levelscompleate >= 10)
             {
                 spriteBatch.DrawString(LevelMenuFont, "Novice Rank Achieved", (new Vector2(650, 395)) * scale2,
                Color.Red, 0.0f, Vector2.Zero, scale2, SpriteEffects.None, 0.0f);

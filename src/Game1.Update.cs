@@ -298,11 +298,11 @@ namespace gravity_game
                 #region Editor update functions on levels
                 if (!leveleditermenus)
                 {
-                    if (mouse.X <= maxclounds && mouse.Y > 108 * scale2.Y + leoffset.Y)
+                    if (mouse.X <= 10 && mouse.Y > 108 * scale2.Y + leoffset.Y)
                     {
                         world.offset.X += 15;
                     }
-                    if (mouse.X >= viewport.Width - maxclounds && mouse.Y > 108 * scale2.Y + leoffset.Y)
+                    if (mouse.X >= viewport.Width - 10 && mouse.Y > 108 * scale2.Y + leoffset.Y)
                     {
                         world.offset.X -= 15;
                     }
@@ -310,7 +310,7 @@ namespace gravity_game
                     {
                         world.offset.Y += 15;
                     }
-                    if (mouse.Y >= viewport.Height - maxclounds)
+                    if (mouse.Y >= viewport.Height - 10)
                     {
                         world.offset.Y -= 15;
                     }
@@ -399,7 +399,7 @@ namespace gravity_game
                                                                 tmpicon.changeicon(world.switchtexturs[numselect, 0]);
                                                             }
                                                             else
-                                                                if (buttons[i].id == maxclounds && world.gamemaxturrents > 0)
+                                                                if (buttons[i].id == 10 && world.gamemaxturrents > 0)
                                                                 {
                                                                     tmpicon.numof = buttons[i].num;
                                                                     tmpicon.id = buttons[i].id;
