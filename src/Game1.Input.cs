@@ -839,15 +839,15 @@ namespace gravity_game
                                         if (pad.Buttons.RightStick == ButtonState.Pressed)
                                         {
                                             world.unlockleveleditor = true;
-                                            world.gamemaxplatforms = 200;
-                                            world.gamemaxobjs = 90;
-                                            world.gamemaxgravfields = 100;
-                                            world.gamemaxbackdrops = 800;
-                                            world.gamemaxregions = 20;
-                                            world.gamemaxturrents = 50;
-                                            world.gamemaxnpcs = 50;
-                                            world.gamemaxtel = 40;
-                                            world.gamemaxswitchs = 50;
+                                            world.gamemaxplatforms = world.maxplatforms;
+                                            world.gamemaxobjs = world.maxobjs;
+                                            world.gamemaxgravfields = world.maxgravfields;
+                                            world.gamemaxbackdrops = world.maxbackdrops;
+                                            world.gamemaxregions = world.maxregions;
+                                            world.gamemaxturrents = world.maxturrents;
+                                            world.gamemaxnpcs = world.maxnpcs;
+                                            world.gamemaxtel = world.maxtels;
+                                            world.gamemaxswitchs = world.maxswitchs;
                                         }
                                     }
                                 }

@@ -289,9 +289,9 @@ namespace gravity_game
 
             gamemaxplatforms = 0;
             gamemaxobjs = 0;
-            gamemaxgravfields = 100;
+            gamemaxgravfields = maxgravfields;
             gamemaxbackdrops = 0;
-            gamemaxregions = 20;
+            gamemaxregions = maxregions;
             gamemaxturrents = 0;
             gamemaxnpcs = 0;
             gamemaxtel = 0;
