@@ -299,7 +299,7 @@ namespace gravity_game
                         if (world.CompleatedLevels[count - 1 + (levelset * 10)] == true)
                         {
                             spriteBatch.Draw(world.misstexture[24], new Rectangle((int)(scale2.X * (h * 210 + 115) + lvlmenuoffset.X), (int)(scale2.Y * (i * 170 + 200 + lvlmenuoffset.Y)), (int)(world.misstexture[8].Width * scale2.X), (int)(world.misstexture[8].Height * scale2.Y)),
-                           new Color((byte)80, (byte)255, (byte)71, (byte)240));
+                           new Color(80, 255, 71, 240));
                         }
                         else
                         {

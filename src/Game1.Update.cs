@@ -115,7 +115,7 @@ namespace gravity_game
                                                     {
                                                         if (world.numofnpcs < world.gamemaxnpcs)
                                                         {
-                                                            world.npcs[world.numofnpcs] = new npc(world.mobtexturs[0], (byte)0, new Vector2(mouse.X - world.offset.X, mouse.Y - world.offset.Y), "Mark");
+                                                            world.npcs[world.numofnpcs] = new npc(world.mobtexturs[0], 0, new Vector2(mouse.X - world.offset.X, mouse.Y - world.offset.Y), "Mark");
                                                             world.numofnpcs++;
                                                         }
                                                     }

@@ -117,7 +117,7 @@ namespace gravity_game
 
         public float friction = 0.2f;
 
-        public Byte movedir = (byte)1;
+        public Byte movedir = 1;
 
         public Boolean[] ground = new Boolean[4];
         public Boolean[] groundstate = new Boolean[4];
@@ -155,7 +155,7 @@ namespace gravity_game
                 lasttime = new System.TimeSpan[60];
             reset();
 
-			LvlCompleat = (int)1;
+			LvlCompleat = 1;
 
         }
         
@@ -173,7 +173,7 @@ namespace gravity_game
         public void reset()
         {
             name = null;
-            LvlCompleat = (int)1;
+            LvlCompleat = 1;
             setlvls();
             for (int i = 0; i < 40; i++)
             {
@@ -185,9 +185,9 @@ namespace gravity_game
 
         private void setlvls()
         {
-            staminer.maxamout = (int)9;
-            staminer.amount = (int)9;
-            staminer.lvl = (int)1;
+            staminer.maxamout = 9;
+            staminer.amount = 9;
+            staminer.lvl = 1;
             staminer.exp = 0;
             staminer.nextexp = 10;
             lift = staminer;
@@ -739,11 +739,11 @@ namespace gravity_game
 				//facing right
 				if (vel.Y >= 0)
 				{
-					dir = (Byte)1;
+					dir = 1;
 				}
 				else
 				{
-					dir = (Byte)4;
+					dir = 4;
 				}
 
 			}
@@ -753,11 +753,11 @@ namespace gravity_game
 				//facing left
 				if (vel.Y >= 0)
 				{
-					dir = (Byte)3;
+					dir = 3;
 				}
 				else
 				{
-					dir = (Byte)2;
+					dir = 2;
 				}
 
 			}
@@ -855,7 +855,7 @@ namespace gravity_game
 
 				if (gravdir == 2 | gravdir == 3)
 				{
-					movedir = (Byte)3;
+					movedir = 3;
 
                     if (gravdir == 3 && lastdir == 0 && vel.X>0)
                     {
@@ -864,7 +864,7 @@ namespace gravity_game
 				}
 				else
 				{
-					movedir = (Byte)1;
+					movedir = 1;
                     if (gravdir == 0 && lastdir == 3 && vel.Y>0)
                     {
                         pos.Y -= 45;
@@ -1187,22 +1187,22 @@ namespace gravity_game
 
 			if (this.lastdir == 0)
 			{
-				playerangle = (float)0;
+				playerangle = 0;
 				dump1.Y = -80;
 			}
 			if (this.lastdir == 1)
 			{
-				playerangle = (float)3.14159274;
+				playerangle = MathHelper.Pi;
 				dump1.Y = -290;
 			}
 			if (this.lastdir == 2)
 			{
-				playerangle = (float)1.57079637;
+				playerangle = MathHelper.PiOver2;
 				dump1 = new Vector2(-176, 220 - 330);
 			}
 			if (this.lastdir == 3)
 			{
-				playerangle = (float)4.712389;
+				playerangle = MathHelper.Pi + MathHelper.PiOver2;
 				dump1 = new Vector2(30, 220 - 330);
 			}
 			if (this.movedir == 1)

@@ -93,17 +93,17 @@ namespace gravity_game
                 {
                     nexttext = i;
                     if (text.Substring(i + 1, 1).ToUpper() == "A") 
-                        buttonnot = (byte)0;
+                        buttonnot = 0;
                     if (text.Substring(i + 1, 1).ToUpper() == "X")
-                        buttonnot = (byte)1;
+                        buttonnot = 1;
                     if (text.Substring(i + 1, 1).ToUpper() == "B")
-                        buttonnot = (byte)2;
+                        buttonnot = 2;
                     if (text.Substring(i + 1, 1).ToUpper() == "Y")
-                        buttonnot = (byte)3;
+                        buttonnot = 3;
                     if (text.Substring(i + 1, 1).ToUpper() == "L")
-                        buttonnot = (byte)4;
+                        buttonnot = 4;
                     if (text.Substring(i + 1, 1).ToUpper() == "R")
-                        buttonnot = (byte)5;
+                        buttonnot = 5;
 
                 }
             }
