@@ -314,12 +314,12 @@ namespace gravity_game
             {
                 if (typeselected == 2)
                 {
-                    Vector2 tempv = new Vector2((float)mouse.X, (float)mouse.Y);
+                    Vector2 tempv = new Vector2(mouse.X, mouse.Y);
                     world.platforms[selected].pos = tempv + tempoffset + tempoffset2 - world.offset;
                 }
                 if (typeselected == 1)
                 {
-                    Vector2 tempv = new Vector2((float)mouse.X, (float)mouse.Y);
+                    Vector2 tempv = new Vector2(mouse.X, mouse.Y);
                     world.objs[selected].pos = tempv + tempoffset + tempoffset2 - world.offset;
                 }
                 if (typeselected == 3)
@@ -330,7 +330,7 @@ namespace gravity_game
                 if (typeselected == 4)
                 {
 
-                    Vector2 tempv = new Vector2((float)mouse.X, (float)mouse.Y);
+                    Vector2 tempv = new Vector2(mouse.X, mouse.Y);
                     world.backdrops[selected].pos = tempv + tempoffset + tempoffset2 - world.offset;
                 }
                 if (typeselected == 7)

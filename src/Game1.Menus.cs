@@ -161,7 +161,7 @@ namespace gravity_game
         public void drawperbar(Rectangle rect,float num1,float max)
         {
             float per = num1 / max*100;
-            rect.Width = (int)((float)(rect.Width / 100f) * per);
+            rect.Width = (int)(rect.Width / 100f * per);
             for (int i = 0; i < rect.Width; i++)
             {
                 spriteBatch.Draw(world.misstexture[1], new Rectangle(i + rect.X, rect.Y, 1, rect.Height), new Color(0, 0, (int)(byte)(i * 2), 128));

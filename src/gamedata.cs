@@ -880,20 +880,20 @@ namespace gravity_game
                     }
                     if (!(ground[0]) & temp.Y > -0.5)
                     {
-                        vel.Y = vel.Y + ((float)temp.Y) / 60;
+                        vel.Y = vel.Y + temp.Y / 60;
                     }
                     else if (!(ground[1]) & temp.Y < 0.5)
                     {
-                        vel.Y = vel.Y + ((float)temp.Y) / 60;
+                        vel.Y = vel.Y + temp.Y / 60;
                     }
 
                     if (!(ground[2]) & temp.X < 0.5)
                     {
-                        vel.X = vel.X + ((float)temp.X) / 60;
+                        vel.X = vel.X + temp.X / 60;
                     }
                     else if (!(ground[3]) & temp.X > -0.5)
                     {
-                        vel.X = vel.X + ((float)temp.X) / 60;
+                        vel.X = vel.X + temp.X / 60;
                     }
 
                     vel = world.dec(vel, new Vector2(world.air_ris, world.air_ris));
@@ -1025,20 +1025,20 @@ namespace gravity_game
 
                     if (!(ground[0]) & temp.Y > -0.5)
                     {
-                        vel.Y = vel.Y + ((float)temp.Y) / 60;
+                        vel.Y = vel.Y + temp.Y / 60;
                     }
                     else if (!(ground[1]) & temp.Y < 0.5)
                     {
-                        vel.Y = vel.Y + ((float)temp.Y) / 60;
+                        vel.Y = vel.Y + temp.Y / 60;
                     }
 
                     if (!(ground[2]) & temp.X < 0.5)
                     {
-                        vel.X = vel.X + ((float)temp.X) / 60;
+                        vel.X = vel.X + temp.X / 60;
                     }
                     else if (!(ground[3]) & temp.X > -0.5)
                     {
-                        vel.X = vel.X + ((float)temp.X) / 60;
+                        vel.X = vel.X + temp.X / 60;
                     }
                     vel = world.dec(vel, new Vector2(world.air_ris, world.air_ris));
 

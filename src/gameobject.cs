@@ -287,7 +287,7 @@ namespace gravity_game
             groundstate[3] = false;
             for (int c = 0; c < world.numberofplatforms; c++)
             {
-                 dump1 = pos - world.platforms[c].pos - new Vector2((float)(world.platforms[c].sprite.Width / 2), (float)(world.platforms[c].sprite.Height / 2));
+                 dump1 = pos - world.platforms[c].pos - new Vector2(world.platforms[c].sprite.Width / 2, world.platforms[c].sprite.Height / 2);
                 if (dump1.Length() < 850 && numofcol < 3)
                 {
                     getcol(ref world,ref c, 0, time);
@@ -309,7 +309,7 @@ namespace gravity_game
             {
                 if (world.npcs[c].alive)
                 {
-                    dump1 = pos - world.npcs[c].pos - new Vector2((float)(world.npcs[c].sprite.Width / 2), (float)(world.npcs[c].sprite.Height / 2));
+                    dump1 = pos - world.npcs[c].pos - new Vector2(world.npcs[c].sprite.Width / 2, world.npcs[c].sprite.Height / 2);
                     if (dump1.Length() < 150)
                     {
                         getcol(ref world,ref c, 3, time);

@@ -769,7 +769,7 @@ namespace gravity_game
 
 			for (int c = 0; c < world.numberofplatforms; c++)
 			{
-                Vector2 dump = pos - world.platforms[c].pos - new Vector2((float)(world.platforms[c].sprite.Width / 2), (float)(world.platforms[c].sprite.Height / 2));
+                Vector2 dump = pos - world.platforms[c].pos - new Vector2(world.platforms[c].sprite.Width / 2, world.platforms[c].sprite.Height / 2);
 				if (dump.Length() < 850.0)
 				{
 					getcol(ref world,ref c, 0, time);
@@ -790,7 +790,7 @@ namespace gravity_game
             {
                 if (world.npcs[c].alive)
                 {
-                    Vector2 dump = pos - world.npcs[c].pos - new Vector2((float)(world.npcs[c].sprite.Width / 2), (float)(world.npcs[c].sprite.Height / 2));
+                    Vector2 dump = pos - world.npcs[c].pos - new Vector2(world.npcs[c].sprite.Width / 2, world.npcs[c].sprite.Height / 2);
                     if (dump.Length() < 100.0)
                     {
                         getcol(ref world, ref c, 3, time);
@@ -1261,8 +1261,8 @@ namespace gravity_game
                     }
 					playeranimation.animate = false;
 					playeranimation.Draw(time, spriteBatch,
-                        new Vector2((float)(14 + world.offset.X + dump1.X),
-                            (float)((220 + world.offset.Y + dump1.Y)))
+                        new Vector2(14 + world.offset.X + dump1.X,
+                            220 + world.offset.Y + dump1.Y)
 						,Color.White ,scale.X, playerangle, direction);
 				}
 				else
@@ -1271,8 +1271,8 @@ namespace gravity_game
                     {
                         playeranimation.animate = true;
                     }
-                    playeranimation.Draw(time, spriteBatch,new Vector2((float)(14 + world.offset.X + dump1.X),
-                        (float)((220 + world.offset.Y + dump1.Y))), 
+                    playeranimation.Draw(time, spriteBatch,new Vector2(14 + world.offset.X + dump1.X,
+                        220 + world.offset.Y + dump1.Y), 
                          Color.White, scale.X, playerangle, direction);
 
 				}
@@ -1287,8 +1287,8 @@ namespace gravity_game
                     }
 					playeranimation.animate = false;
 					
-					playeranimation.Draw(time, spriteBatch, new Vector2((float)(110 + world.offset.X + dump1.X),
-                        (float)((120 + world.offset.Y + dump1.Y))),
+					playeranimation.Draw(time, spriteBatch, new Vector2(110 + world.offset.X + dump1.X,
+                        120 + world.offset.Y + dump1.Y),
                         Color.White, scale.X, playerangle, direction);
 				}
 				else
@@ -1299,8 +1299,8 @@ namespace gravity_game
                     }
 					
 
-                    playeranimation.Draw(time, spriteBatch, new Vector2((float)(110 + world.offset.X + dump1.X),
-                        (float)((120 + world.offset.Y + dump1.Y))), 
+                    playeranimation.Draw(time, spriteBatch, new Vector2(110 + world.offset.X + dump1.X,
+                        120 + world.offset.Y + dump1.Y), 
                         Color.White, scale.X, playerangle, direction);
 				}
 
