@@ -29,7 +29,7 @@ namespace gravity_game
                         bool asdf = false;
                         for (tmp = 0; tmp < world.numberofgravfields; tmp++)
                         {
-                            if (world.gravfields[tmp].rect.Contains(new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y)))
+                            if (world.gravfields[tmp].rect.Contains(new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y)))
                             {
                                 world.npcs[lastselected].gravfield[1].id = (byte)tmp;
                                 world.npcs[lastselected].gravfield[1].on = true;
@@ -48,7 +48,7 @@ namespace gravity_game
                         bool asdf = false;
                         for (tmp = 0; tmp < world.numberofgravfields; tmp++)
                         {
-                            if (world.gravfields[tmp].rect.Contains(new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y)))
+                            if (world.gravfields[tmp].rect.Contains(new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y)))
                             {
                                 world.npcs[lastselected].gravfield[2].id = (byte)tmp;
                                 world.npcs[lastselected].gravfield[2].on = true;
@@ -68,7 +68,7 @@ namespace gravity_game
                         {
                             for (tmp = 0; tmp < world.numberofgravfields; tmp++)
                             {
-                                if (world.gravfields[tmp].rect.Contains(new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y)))
+                                if (world.gravfields[tmp].rect.Contains(new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y)))
                                 {
                                     world.switchs[lastselected].gravid = (byte)tmp;
                                 }
@@ -79,7 +79,7 @@ namespace gravity_game
                             bool asdf = false;
                             for (tmp = 0; tmp < world.numberofgravfields; tmp++)
                             {
-                                if (world.gravfields[tmp].rect.Contains(new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y)))
+                                if (world.gravfields[tmp].rect.Contains(new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y)))
                                 {
                                     world.npcs[lastselected].gravfield[0].id = (byte)tmp;
                                     world.npcs[lastselected].gravfield[0].on = true;
@@ -97,7 +97,7 @@ namespace gravity_game
                         {
                             for (tmp = 0; tmp < world.numberofgravfields; tmp++)
                             {
-                                if (world.gravfields[tmp].rect.Contains(new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y)))
+                                if (world.gravfields[tmp].rect.Contains(new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y)))
                                 {
                                     world.regions[lastselected].gravid = (byte)tmp;
                                 }
@@ -109,7 +109,7 @@ namespace gravity_game
                             Rectangle r = new Rectangle();
                             for (tmp = 0; tmp < world.numtels; tmp++)
                             {
-                                Point p = new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y);
+                                Point p = new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y);
                                 r.X = (int)world.tels[tmp].pos.X;
                                 r.Y = (int)world.tels[tmp].pos.Y;
                                 r.Width = world.tels[tmp].sprite.Width;
@@ -126,8 +126,8 @@ namespace gravity_game
                         tempoffset2 = world.offset;
                         for (tmp = world.numberofobs - 1; tmp >= 0; tmp--)
                         {
-                            r1.X = ((int)mouse.X) - (int)world.offset.X;
-                            r1.Y = ((int)mouse.Y) - (int)world.offset.Y;
+                            r1.X = mouse.X - (int)world.offset.X;
+                            r1.Y = mouse.Y - (int)world.offset.Y;
                             r1.Width = 1;
                             r1.Height = 1;
                             r2.X = (int)world.objs[tmp].pos.X;
@@ -148,7 +148,7 @@ namespace gravity_game
                             // start switchs
                             for (tmp = world.numofswitchs - 1; tmp >= 0; tmp--)
                             {
-                                Point p = new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y);
+                                Point p = new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y);
                                 if (world.switchs[tmp].rect.Contains(p))
                                 {
                                     tempoffset.X = world.switchs[tmp].rect.X - mouse.X;
@@ -166,7 +166,7 @@ namespace gravity_game
                             // start npc selection
                             for (tmp = world.numofnpcs - 1; tmp >= 0; tmp--)
                             {
-                                Point p = new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y);
+                                Point p = new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y);
                                 if (world.npcs[tmp].rect.Contains(p))
                                 {
                                     tempoffset.X = world.npcs[tmp].rect.X - mouse.X;
@@ -184,7 +184,7 @@ namespace gravity_game
 
                             for (tmp = (world.numofturrets - 1); tmp >= 0; tmp--)
                             {
-                                Point p = new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y);
+                                Point p = new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y);
                                 if (world.turrets[tmp].rect.Contains(p))
                                 {
                                     tempoffset.X = world.turrets[tmp].rect.X - mouse.X;
@@ -203,8 +203,8 @@ namespace gravity_game
                             for (tmp = (world.numberofplatforms - 1); tmp >= 0; tmp--)
                             {
 
-                                r1.X = ((int)mouse.X) - (int)world.offset.X;
-                                r1.Y = ((int)mouse.Y) - (int)world.offset.Y;
+                                r1.X = mouse.X - (int)world.offset.X;
+                                r1.Y = mouse.Y - (int)world.offset.Y;
                                 r1.Width = 1;
                                 r1.Height = 1;
                                 r2.X = (int)world.platforms[tmp].pos.X;
@@ -227,7 +227,7 @@ namespace gravity_game
                             // start teleports selection
                             for (tmp = world.numtels - 1; tmp >= 0; tmp--)
                             {
-                                Point p = new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y);
+                                Point p = new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y);
                                 Rectangle r = new Rectangle();
                                 r.X = (int)world.tels[tmp].pos.X;
                                 r.Y = (int)world.tels[tmp].pos.Y;
@@ -249,7 +249,7 @@ namespace gravity_game
                         {
                                 for (tmp = world.numberofgravfields-1; tmp >= 0; tmp--)
                                 {
-                                    Point p = new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y);
+                                    Point p = new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y);
                                     if (world.gravfields[tmp].rect.Contains(p))
                                     {
                                         tempoffset.X = world.gravfields[tmp].rect.X - mouse.X;
@@ -267,7 +267,7 @@ namespace gravity_game
 
                             for (tmp = world.numofregions - 1; tmp >= 0; tmp--)
                             {
-                                Point p = new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y);
+                                Point p = new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y);
                                 if (world.regions[tmp].rect.Contains(p))
                                 {
                                     tempoffset.X = world.regions[tmp].rect.X - mouse.X;
@@ -288,7 +288,7 @@ namespace gravity_game
                                 r.Y = (int)world.backdrops[tmp].pos.Y;
                                 r.Width = world.backdrops[tmp].sprite.Width;
                                 r.Height = world.backdrops[tmp].sprite.Height;
-                                Point p = new Point((int)mouse.X - (int)world.offset.X, (int)mouse.Y - (int)world.offset.Y);
+                                Point p = new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y);
 
                                 if (r.Contains(p))
                                 {

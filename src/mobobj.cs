@@ -1446,7 +1446,7 @@ namespace gravity_game
 
                     for (int ite = 0; ite < world.numberofgravfields; ite++)
                     {
-                        if ((world.gravfields[ite].rect.Intersects(new Rectangle((int)(pos.X),(int) pos.Y,(int) spriterect.Width, (int)spriterect.Height)) && world.gravfields[ite].on))
+                        if ((world.gravfields[ite].rect.Intersects(new Rectangle((int)(pos.X),(int) pos.Y,spriterect.Width, spriterect.Height)) && world.gravfields[ite].on))
                         {
                             numout += world.gravfields[ite].grav;
                         }
@@ -1485,7 +1485,7 @@ namespace gravity_game
 
                     for (int ite = 0; ite < world.numberofgravfields; ite++)
                     {
-                        if ((world.gravfields[ite].rect.Intersects(new Rectangle((int)(world.player1.pos.X), (int)pos.Y, (int)world.player1.spriterect.Width, (int)spriterect.Height)) && world.gravfields[ite].on))
+                        if ((world.gravfields[ite].rect.Intersects(new Rectangle((int)(world.player1.pos.X), (int)pos.Y, world.player1.spriterect.Width, spriterect.Height)) && world.gravfields[ite].on))
                         {
                             numout += world.gravfields[ite].grav;
                         }
@@ -1526,7 +1526,7 @@ namespace gravity_game
 
                     for (int ite = 0; ite < world.numberofgravfields; ite++)
                     {
-                        if ((world.gravfields[ite].rect.Intersects(new Rectangle((int)(world.player1.pos.X),(int) pos.Y,(int) world.player1.spriterect.Width, (int)spriterect.Height)) && world.gravfields[ite].on))
+                        if ((world.gravfields[ite].rect.Intersects(new Rectangle((int)(world.player1.pos.X),(int) pos.Y,world.player1.spriterect.Width, spriterect.Height)) && world.gravfields[ite].on))
                         {
                             numout += world.gravfields[ite].grav;
                         }
@@ -1569,7 +1569,7 @@ namespace gravity_game
 
                     for (int ite = 0; ite < world.numberofgravfields; ite++)
                     {
-                        if ((world.gravfields[ite].rect.Intersects(new Rectangle((int)(world.player1.pos.X),(int) pos.Y,(int) world.player1.spriterect.Width, (int)spriterect.Height)) && world.gravfields[ite].on))
+                        if ((world.gravfields[ite].rect.Intersects(new Rectangle((int)(world.player1.pos.X),(int) pos.Y,world.player1.spriterect.Width, spriterect.Height)) && world.gravfields[ite].on))
                         {
                             numout += world.gravfields[ite].grav;
                         }
