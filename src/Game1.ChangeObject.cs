@@ -314,13 +314,11 @@ namespace gravity_game
             {
                 if (typeselected == 2)
                 {
-                    Vector2 tempv = new Vector2(mouse.X, mouse.Y);
-                    world.platforms[selected].pos = tempv + tempoffset + tempoffset2 - world.offset;
+                    world.platforms[selected].pos = new Vector2(mouse.X, mouse.Y) + tempoffset + tempoffset2 - world.offset;
                 }
                 if (typeselected == 1)
                 {
-                    Vector2 tempv = new Vector2(mouse.X, mouse.Y);
-                    world.objs[selected].pos = tempv + tempoffset + tempoffset2 - world.offset;
+                    world.objs[selected].pos = new Vector2(mouse.X, mouse.Y) + tempoffset + tempoffset2 - world.offset;
                 }
                 if (typeselected == 3)
                 {
@@ -330,8 +328,7 @@ namespace gravity_game
                 if (typeselected == 4)
                 {
 
-                    Vector2 tempv = new Vector2(mouse.X, mouse.Y);
-                    world.backdrops[selected].pos = tempv + tempoffset + tempoffset2 - world.offset;
+                    world.backdrops[selected].pos = new Vector2(mouse.X, mouse.Y) + tempoffset + tempoffset2 - world.offset;
                 }
                 if (typeselected == 7)
                 {
