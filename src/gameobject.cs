@@ -40,7 +40,7 @@ namespace gravity_game
 
         public double cal_grav_force()
         {
-            return Math.Sqrt((double)((grav.X * grav.X) + (grav.Y * grav.Y)));
+            return Math.Sqrt((grav.X * grav.X) + (grav.Y * grav.Y));
         }
 
         public void setpos(Vector2 setvect)

@@ -144,7 +144,7 @@ namespace gravity_game
                 if (laststate != ron)
                 {
 
-                    if (System.Math.Abs((double)(world.player1.pos - pos).Length()) < 450)
+                    if (System.Math.Abs((world.player1.pos - pos).Length()) < 450)
                     {
                         world.AudioEngine.soundBank.PlayCue("switchchange");
                     }
