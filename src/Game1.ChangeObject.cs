@@ -26,7 +26,7 @@ namespace gravity_game
                 {
                     if(((kb.IsKeyDown(Keys.A) && mouse.Y >= 50f + leoffset.Y) || (pad.Buttons.X == ButtonState.Pressed && mouse.Y >= 50f + leoffset.Y)) && typeselected == 11 && lastselected >= 0 && world.npcs[lastselected].id == 1)
                     {
-                        bool asdf = false;
+                        bool found = false;
                         for (tmp = 0; tmp < world.numberofgravfields; tmp++)
                         {
                             if (world.gravfields[tmp].rect.Contains(new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y)))
@@ -34,10 +34,10 @@ namespace gravity_game
                                 world.npcs[lastselected].gravfield[1].id = (byte)tmp;
                                 world.npcs[lastselected].gravfield[1].on = true;
                                 world.npcs[lastselected].gravfield[1].active = true;
-                                asdf = true;
+                                found = true;
                             }
                         }
-                        if (!asdf)
+                        if (!found)
                         {
                             world.npcs[lastselected].gravfield[1].on = false;
                             world.npcs[lastselected].gravfield[1].active = false;
@@ -45,7 +45,7 @@ namespace gravity_game
                     }
                     if (((kb.IsKeyDown(Keys.B) && mouse.Y >= 50f + leoffset.Y) || (pad.Buttons.Y == ButtonState.Pressed && mouse.Y >= 50f + leoffset.Y)) && typeselected == 11 && lastselected >= 0 && world.npcs[lastselected].id == 1)
                     {
-                        bool asdf = false;
+                        bool found = false;
                         for (tmp = 0; tmp < world.numberofgravfields; tmp++)
                         {
                             if (world.gravfields[tmp].rect.Contains(new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y)))
@@ -53,10 +53,10 @@ namespace gravity_game
                                 world.npcs[lastselected].gravfield[2].id = (byte)tmp;
                                 world.npcs[lastselected].gravfield[2].on = true;
                                 world.npcs[lastselected].gravfield[2].active = true;
-                                asdf = true;
+                                found = true;
                             }
                         }
-                        if (!asdf)
+                        if (!found)
                         {
                             world.npcs[lastselected].gravfield[2].on = false;
                             world.npcs[lastselected].gravfield[2].active = false;
@@ -76,7 +76,7 @@ namespace gravity_game
                         }
                         if (typeselected == 11 && world.npcs[lastselected].id == 1)
                         {
-                            bool asdf = false;
+                            bool found = false;
                             for (tmp = 0; tmp < world.numberofgravfields; tmp++)
                             {
                                 if (world.gravfields[tmp].rect.Contains(new Point(mouse.X - (int)world.offset.X, mouse.Y - (int)world.offset.Y)))
@@ -84,10 +84,10 @@ namespace gravity_game
                                     world.npcs[lastselected].gravfield[0].id = (byte)tmp;
                                     world.npcs[lastselected].gravfield[0].on = true;
                                     world.npcs[lastselected].gravfield[0].active = true;
-                                    asdf = true;
+                                    found = true;
                                 }
                             }
-                            if (!asdf)
+                            if (!found)
                             {
                                 world.npcs[lastselected].gravfield[0].on = false;
                                 world.npcs[lastselected].gravfield[0].active = false;

@@ -125,7 +125,7 @@ namespace gravity_game
         private void findstoragedevice(IAsyncResult result)
         {
 
-            StorageDevice device = (StorageDevice)Microsoft.Xna.Framework.GamerServices.Guide.EndShowStorageDeviceSelector(result);
+            StorageDevice device = Microsoft.Xna.Framework.GamerServices.Guide.EndShowStorageDeviceSelector(result);
             world.Maindevice = device;
             world.LevelDevice = world.Maindevice;
         }
@@ -133,7 +133,7 @@ namespace gravity_game
         private void findstoragedevice2(IAsyncResult result)
         {
 
-            StorageDevice device = (StorageDevice)Microsoft.Xna.Framework.GamerServices.Guide.EndShowStorageDeviceSelector(result);
+            StorageDevice device = Microsoft.Xna.Framework.GamerServices.Guide.EndShowStorageDeviceSelector(result);
 
             world.LevelDevice = device;
         }
@@ -179,8 +179,7 @@ namespace gravity_game
             if (GetPlayerSignIn)
             {
 
-                TimeSpan time1 = gameTime.TotalGameTime;
-                if (time1.TotalMilliseconds > 500)
+                if (gameTime.TotalGameTime.TotalMilliseconds > 500)
                 {
                     if (Gamer.SignedInGamers.Count < 1)
                     {
@@ -216,8 +215,7 @@ namespace gravity_game
                     }
                     if (Gamer.SignedInGamers[world.newindex] != null && !Guide.IsVisible)
                     {
-                        TimeSpan time2 = gameTime.TotalGameTime;
-                        if (time2.TotalMilliseconds > 600 && world.Maindevice == null && !Guide.IsVisible)
+                        if (gameTime.TotalGameTime.TotalMilliseconds > 600 && world.Maindevice == null && !Guide.IsVisible)
                         {
                             getdevice(gameTime);
                         }
