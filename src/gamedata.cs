@@ -568,12 +568,12 @@ namespace gravity_game
                 }
                 pos = pos + tempstuf;
             }
-            if (new Rectangle((int)(pos.X - (0)), (int)(pos.Y + (1) + (0)), sprite.Width, sprite.Height).Intersects(temprect)) //bottom
+            if (new Rectangle((int)(pos.X), (int)(pos.Y + 1), sprite.Width, sprite.Height).Intersects(temprect)) //bottom
             {
                 groundstate[0] = true;
             }
 
-            if (new Rectangle((int)(pos.X), (int)(pos.Y - (1) - (0)), sprite.Width, sprite.Height).Intersects(temprect)) //top
+            if (new Rectangle((int)(pos.X), (int)(pos.Y - 1), sprite.Width, sprite.Height).Intersects(temprect)) //top
             {
                 groundstate[1] = true;
             }
