@@ -26,8 +26,8 @@ namespace gravity_game
         private byte numofcol;
         public float friction = 0.1f;
         //collition detectione
-        public Vector2 dump;
-        public Vector2 dump1;
+        public Vector2 pushout;
+        public Vector2 apart;
         public int id;
         public byte imgid;
         public gameobject(Texture2D loadtexture, int ind, byte inimgid)
@@ -86,24 +86,24 @@ namespace gravity_game
             if (new Rectangle((int)pos.X, (int)pos.Y, this.sprite.Width, this.sprite.Height).Intersects(othersRect))
             {
                 int distance = 1;
-                dump = Vector2.Zero;
-                while (new Rectangle((int)(pos.X + dump.X), (int)(pos.Y + dump.Y), this.sprite.Width, this.sprite.Height).Intersects(othersRect))
+                pushout = Vector2.Zero;
+                while (new Rectangle((int)(pos.X + pushout.X), (int)(pos.Y + pushout.Y), this.sprite.Width, this.sprite.Height).Intersects(othersRect))
                 {
-                    dump.Y = -distance;
-                    dump.X = 0;
-                    if (!new Rectangle((int)(pos.X + dump.X), (int)(pos.Y + dump.Y), this.sprite.Width, this.sprite.Height).Intersects(othersRect)) { break; }
-                    dump.X = -distance;
-                    dump.Y = 0;
-                    if (!new Rectangle((int)(pos.X + dump.X), (int)(pos.Y + dump.Y), this.sprite.Width, this.sprite.Height).Intersects(othersRect)) { break; }
-                    dump.X = distance;
-                    dump.Y = 0;
-                    if (!new Rectangle((int)(pos.X + dump.X), (int)(pos.Y + dump.Y), this.sprite.Width, this.sprite.Height).Intersects(othersRect)) { break; }
-                    dump.Y = distance;
-                    dump.X = 0;
-                    if (!new Rectangle((int)(pos.X + dump.X), (int)(pos.Y + dump.Y), this.sprite.Width, this.sprite.Height).Intersects(othersRect)) { break; }
+                    pushout.Y = -distance;
+                    pushout.X = 0;
+                    if (!new Rectangle((int)(pos.X + pushout.X), (int)(pos.Y + pushout.Y), this.sprite.Width, this.sprite.Height).Intersects(othersRect)) { break; }
+                    pushout.X = -distance;
+                    pushout.Y = 0;
+                    if (!new Rectangle((int)(pos.X + pushout.X), (int)(pos.Y + pushout.Y), this.sprite.Width, this.sprite.Height).Intersects(othersRect)) { break; }
+                    pushout.X = distance;
+                    pushout.Y = 0;
+                    if (!new Rectangle((int)(pos.X + pushout.X), (int)(pos.Y + pushout.Y), this.sprite.Width, this.sprite.Height).Intersects(othersRect)) { break; }
+                    pushout.Y = distance;
+                    pushout.X = 0;
+                    if (!new Rectangle((int)(pos.X + pushout.X), (int)(pos.Y + pushout.Y), this.sprite.Width, this.sprite.Height).Intersects(othersRect)) { break; }
                     distance++;
                 }
-                pos+= dump;
+                pos+= pushout;
                 
                 
             }
@@ -287,8 +287,8 @@ namespace gravity_game
             groundstate[3] = false;
             for (int c = 0; c < world.numberofplatforms; c++)
             {
-                 dump1 = pos - world.platforms[c].pos - new Vector2(world.platforms[c].sprite.Width / 2, world.platforms[c].sprite.Height / 2);
-                if (dump1.Length() < 850 && numofcol < 3)
+                 apart = pos - world.platforms[c].pos - new Vector2(world.platforms[c].sprite.Width / 2, world.platforms[c].sprite.Height / 2);
+                if (apart.Length() < 850 && numofcol < 3)
                 {
                     getcol(ref world,ref c, 0, time);
                 }
@@ -297,8 +297,8 @@ namespace gravity_game
             {
                 if (!(c == id) & !(id == -1))
                 {
-                    dump1 = pos - world.objs[c].pos;
-                    if (dump1.Length() < 300 && numofcol < 3)
+                    apart = pos - world.objs[c].pos;
+                    if (apart.Length() < 300 && numofcol < 3)
                     {
                         getcol(ref world,ref c, 1, time);
 
@@ -309,8 +309,8 @@ namespace gravity_game
             {
                 if (world.npcs[c].alive)
                 {
-                    dump1 = pos - world.npcs[c].pos - new Vector2(world.npcs[c].sprite.Width / 2, world.npcs[c].sprite.Height / 2);
-                    if (dump1.Length() < 150)
+                    apart = pos - world.npcs[c].pos - new Vector2(world.npcs[c].sprite.Width / 2, world.npcs[c].sprite.Height / 2);
+                    if (apart.Length() < 150)
                     {
                         getcol(ref world,ref c, 3, time);
 

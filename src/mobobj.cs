@@ -52,8 +52,8 @@ namespace gravity_game
 		public Texture2D sprite;
         public bool solid;
         public int gravdir;
-        public Vector2 dump;
-        public Vector2 dump1;
+        public Vector2 pushout;
+        public Vector2 apart;
         private bool ft;
         private int id;
 
@@ -561,28 +561,28 @@ namespace gravity_game
             if (new Rectangle((int)pos.X,(int) pos.Y,spriterect.Width,spriterect.Height).Intersects(secrect))
 			{
                 int j = 1;
-                Vector2 dump1 =Vector2.Zero;
-                while (new Rectangle((int)(pos.X + dump1.X), (int)(pos.Y + dump1.Y),  spriterect.Width, spriterect.Height).Intersects(secrect))
+                Vector2 pushout =Vector2.Zero;
+                while (new Rectangle((int)(pos.X + pushout.X), (int)(pos.Y + pushout.Y),  spriterect.Width, spriterect.Height).Intersects(secrect))
                 {
-                    dump1.Y = -j;
-                    dump1.X = 0;
-                    if (!new Rectangle((int)(pos.X + dump1.X), (int)(pos.Y + dump1.Y),  spriterect.Width, spriterect.Height).Intersects(secrect))
+                    pushout.Y = -j;
+                    pushout.X = 0;
+                    if (!new Rectangle((int)(pos.X + pushout.X), (int)(pos.Y + pushout.Y),  spriterect.Width, spriterect.Height).Intersects(secrect))
                         break;
-                    dump1.X = -j;
-                    dump1.Y = 0;
-                    if (!new Rectangle((int)(pos.X + dump1.X), (int)(pos.Y + dump1.Y),  spriterect.Width, spriterect.Height).Intersects(secrect))
+                    pushout.X = -j;
+                    pushout.Y = 0;
+                    if (!new Rectangle((int)(pos.X + pushout.X), (int)(pos.Y + pushout.Y),  spriterect.Width, spriterect.Height).Intersects(secrect))
                         break;
-                    dump1.X = j;
-                    dump1.Y = 0;
-                    if (!new Rectangle((int)(pos.X + dump1.X), (int)(pos.Y + dump1.Y),  spriterect.Width, spriterect.Height).Intersects(secrect))
+                    pushout.X = j;
+                    pushout.Y = 0;
+                    if (!new Rectangle((int)(pos.X + pushout.X), (int)(pos.Y + pushout.Y),  spriterect.Width, spriterect.Height).Intersects(secrect))
                         break;
-                    dump1.Y = j;
-                    dump1.X = 0;
-                    if (!new Rectangle((int)(pos.X + dump1.X), (int)(pos.Y + dump1.Y), spriterect.Width, spriterect.Height).Intersects(secrect))
+                    pushout.Y = j;
+                    pushout.X = 0;
+                    if (!new Rectangle((int)(pos.X + pushout.X), (int)(pos.Y + pushout.Y), spriterect.Width, spriterect.Height).Intersects(secrect))
                         break;
                     j++;
                 }
-                pos+=dump1;
+                pos+=pushout;
 
 			}
 
@@ -769,8 +769,8 @@ namespace gravity_game
 
 			for (int c = 0; c < world.numberofplatforms; c++)
 			{
-                Vector2 dump = pos - world.platforms[c].pos - new Vector2(world.platforms[c].sprite.Width / 2, world.platforms[c].sprite.Height / 2);
-				if (dump.Length() < 850.0)
+                Vector2 apart = pos - world.platforms[c].pos - new Vector2(world.platforms[c].sprite.Width / 2, world.platforms[c].sprite.Height / 2);
+				if (apart.Length() < 850.0)
 				{
 					getcol(ref world,ref c, 0, time);
 				}
@@ -778,8 +778,8 @@ namespace gravity_game
 			}
             for (int c = 0; c < world.numberofobs; c++)
             {
-                Vector2 dump = pos - world.objs[c].pos;
-                if (dump.Length() < 300.0f)
+                Vector2 apart = pos - world.objs[c].pos;
+                if (apart.Length() < 300.0f)
                 {
                     getcol(ref world, ref c, 1, time);
                 }
@@ -790,8 +790,8 @@ namespace gravity_game
             {
                 if (world.npcs[c].alive)
                 {
-                    Vector2 dump = pos - world.npcs[c].pos - new Vector2(world.npcs[c].sprite.Width / 2, world.npcs[c].sprite.Height / 2);
-                    if (dump.Length() < 100.0)
+                    Vector2 apart = pos - world.npcs[c].pos - new Vector2(world.npcs[c].sprite.Width / 2, world.npcs[c].sprite.Height / 2);
+                    if (apart.Length() < 100.0)
                     {
                         getcol(ref world, ref c, 3, time);
                     }
@@ -1161,13 +1161,13 @@ namespace gravity_game
 		{
 
             //frame counter
-            float dump = 18 - Math.Abs(vel.X * 2);
-			if (dump < 6)
+            float framedelay = 18 - Math.Abs(vel.X * 2);
+			if (framedelay < 6)
 			{
-				dump = 6;
+				framedelay = 6;
 			}
 			
-			if (timer > dump)
+			if (timer > framedelay)
 			{
 				timer = 0;
 				frame++;
@@ -1181,29 +1181,29 @@ namespace gravity_game
 
             
 			SpriteEffects direction = SpriteEffects.None;
-            Vector2 dump1 = Vector2.Zero;
+            Vector2 drawoffset = Vector2.Zero;
 
             //creats a direction and offsets based on other variables passed to it.
 
 			if (this.lastdir == 0)
 			{
 				playerangle = 0;
-				dump1.Y = -80;
+				drawoffset.Y = -80;
 			}
 			if (this.lastdir == 1)
 			{
 				playerangle = MathHelper.Pi;
-				dump1.Y = -290;
+				drawoffset.Y = -290;
 			}
 			if (this.lastdir == 2)
 			{
 				playerangle = MathHelper.PiOver2;
-				dump1 = new Vector2(-176, 220 - 330);
+				drawoffset = new Vector2(-176, 220 - 330);
 			}
 			if (this.lastdir == 3)
 			{
 				playerangle = MathHelper.Pi + MathHelper.PiOver2;
-				dump1 = new Vector2(30, 220 - 330);
+				drawoffset = new Vector2(30, 220 - 330);
 			}
 			if (this.movedir == 1)
 			{
@@ -1261,8 +1261,8 @@ namespace gravity_game
                     }
 					playeranimation.animate = false;
 					playeranimation.Draw(time, spriteBatch,
-                        new Vector2(14 + world.offset.X + dump1.X,
-                            220 + world.offset.Y + dump1.Y)
+                        new Vector2(14 + world.offset.X + drawoffset.X,
+                            220 + world.offset.Y + drawoffset.Y)
 						,Color.White ,scale.X, playerangle, direction);
 				}
 				else
@@ -1271,8 +1271,8 @@ namespace gravity_game
                     {
                         playeranimation.animate = true;
                     }
-                    playeranimation.Draw(time, spriteBatch,new Vector2(14 + world.offset.X + dump1.X,
-                        220 + world.offset.Y + dump1.Y), 
+                    playeranimation.Draw(time, spriteBatch,new Vector2(14 + world.offset.X + drawoffset.X,
+                        220 + world.offset.Y + drawoffset.Y), 
                          Color.White, scale.X, playerangle, direction);
 
 				}
@@ -1287,8 +1287,8 @@ namespace gravity_game
                     }
 					playeranimation.animate = false;
 					
-					playeranimation.Draw(time, spriteBatch, new Vector2(110 + world.offset.X + dump1.X,
-                        120 + world.offset.Y + dump1.Y),
+					playeranimation.Draw(time, spriteBatch, new Vector2(110 + world.offset.X + drawoffset.X,
+                        120 + world.offset.Y + drawoffset.Y),
                         Color.White, scale.X, playerangle, direction);
 				}
 				else
@@ -1299,8 +1299,8 @@ namespace gravity_game
                     }
 					
 
-                    playeranimation.Draw(time, spriteBatch, new Vector2(110 + world.offset.X + dump1.X,
-                        120 + world.offset.Y + dump1.Y), 
+                    playeranimation.Draw(time, spriteBatch, new Vector2(110 + world.offset.X + drawoffset.X,
+                        120 + world.offset.Y + drawoffset.Y), 
                         Color.White, scale.X, playerangle, direction);
 				}
 
@@ -1365,7 +1365,7 @@ namespace gravity_game
                 if (padin.Buttons.LeftShoulder == ButtonState.Pressed || drawkeystate.IsKeyDown(Keys.RightShift))
 				{
                     fallbar.Draw(time,spriteBatch,
-						new Rectangle((int)((-25 + world.offset.X + dump1.X) * scale.X), (int)((410 + world.offset.Y + dump1.Y) * scale.Y), (int)((60) * scale.X), (int)((5) * scale.Y)),Color.White);
+						new Rectangle((int)((-25 + world.offset.X + drawoffset.X) * scale.X), (int)((410 + world.offset.Y + drawoffset.Y) * scale.Y), (int)((60) * scale.X), (int)((5) * scale.Y)),Color.White);
 				}
 			}
 			else if (this.lastdir == 1)
@@ -1373,7 +1373,7 @@ namespace gravity_game
 				if (padin.Buttons.LeftShoulder == ButtonState.Pressed || drawkeystate.IsKeyDown(Keys.RightShift))
 				{
                     fallbar.Draw(time,spriteBatch,
-						new Rectangle((int)((-25 + world.offset.X + dump1.X) * scale.X), (int)((620 + world.offset.Y + dump1.Y) * scale.Y), (int)((60) * scale.X), (int)((5) * scale.Y)),Color.White);
+						new Rectangle((int)((-25 + world.offset.X + drawoffset.X) * scale.X), (int)((620 + world.offset.Y + drawoffset.Y) * scale.Y), (int)((60) * scale.X), (int)((5) * scale.Y)),Color.White);
 				}
 			}
 			else if (this.lastdir == 2)
@@ -1381,7 +1381,7 @@ namespace gravity_game
 				if (padin.Buttons.LeftShoulder == ButtonState.Pressed || drawkeystate.IsKeyDown(Keys.RightShift))
 				{
                     fallbar.Draw(time,spriteBatch,
-						new Rectangle((int)((155 + world.offset.X + dump1.X) * scale.X), (int)((440 + world.offset.Y + dump1.Y) * scale.Y), (int)((60) * scale.X), (int)((5) * scale.Y)),Color.White);
+						new Rectangle((int)((155 + world.offset.X + drawoffset.X) * scale.X), (int)((440 + world.offset.Y + drawoffset.Y) * scale.Y), (int)((60) * scale.X), (int)((5) * scale.Y)),Color.White);
 				}
 			}
 			else
@@ -1389,7 +1389,7 @@ namespace gravity_game
 				if (padin.Buttons.LeftShoulder == ButtonState.Pressed || drawkeystate.IsKeyDown(Keys.RightShift))
 				{
                     fallbar.Draw(time,spriteBatch,
-						new Rectangle((int)((-65 + world.offset.X + dump1.X) * scale.X), (int)((440 + world.offset.Y + dump1.Y) * scale.Y), (int)((60) * scale.X), (int)((5) * scale.Y)),Color.White);
+						new Rectangle((int)((-65 + world.offset.X + drawoffset.X) * scale.X), (int)((440 + world.offset.Y + drawoffset.Y) * scale.Y), (int)((60) * scale.X), (int)((5) * scale.Y)),Color.White);
 				}
 
 			}
@@ -1399,25 +1399,25 @@ namespace gravity_game
 				if (this.lastdir == 0)
 				{
                     spriteBatch.Draw(world.buttontextures[3],
-                        new Rectangle((int)((int)(scale.X * ((-7 + world.offset.X + dump1.X)))), (int)((int)((scale.Y * (40 + world.offset.Y + dump1.Y)))), (int)((int)((world.buttontextures[3].Width) * scale.X)), (int)((int)((world.buttontextures[3].Height) * scale.Y))),
+                        new Rectangle((int)((int)(scale.X * ((-7 + world.offset.X + drawoffset.X)))), (int)((int)((scale.Y * (40 + world.offset.Y + drawoffset.Y)))), (int)((int)((world.buttontextures[3].Width) * scale.X)), (int)((int)((world.buttontextures[3].Height) * scale.Y))),
 						null, Color.White);
 				}
 				else if (this.lastdir == 1)
 				{
                     spriteBatch.Draw(world.buttontextures[3],
-                        new Rectangle((int)((int)(scale.X * ((-7 + world.offset.X + dump1.X)))), (int)((int)((scale.Y * (250 + world.offset.Y + dump1.Y)))), (int)((int)((world.buttontextures[3].Width) * scale.X)), (int)((int)((world.buttontextures[3].Height) * scale.Y))),
+                        new Rectangle((int)((int)(scale.X * ((-7 + world.offset.X + drawoffset.X)))), (int)((int)((scale.Y * (250 + world.offset.Y + drawoffset.Y)))), (int)((int)((world.buttontextures[3].Width) * scale.X)), (int)((int)((world.buttontextures[3].Height) * scale.Y))),
 						null, Color.White);
 				}
 				else if (this.lastdir == 2)
 				{
                     spriteBatch.Draw(world.buttontextures[3],
-                        new Rectangle((int)(scale.X * (253 + world.offset.X + dump1.X)), (int)(scale.Y * (100 + world.offset.Y + dump1.Y)), (int)((world.buttontextures[3].Width) * scale.X), (int)((world.buttontextures[3].Height) * scale.Y)),
+                        new Rectangle((int)(scale.X * (253 + world.offset.X + drawoffset.X)), (int)(scale.Y * (100 + world.offset.Y + drawoffset.Y)), (int)((world.buttontextures[3].Width) * scale.X), (int)((world.buttontextures[3].Height) * scale.Y)),
                         null, Color.White);
 				}
 				else if (this.lastdir == 3)
 				{
                     spriteBatch.Draw(world.buttontextures[3],
-                        new Rectangle((int)(scale.X * (3 + world.offset.X + dump1.X)), (int)(scale.Y * (90 + world.offset.Y + dump1.Y)), (int)((world.buttontextures[3].Width) * scale.X), (int)((world.buttontextures[3].Height) * scale.Y)),
+                        new Rectangle((int)(scale.X * (3 + world.offset.X + drawoffset.X)), (int)(scale.Y * (90 + world.offset.Y + drawoffset.Y)), (int)((world.buttontextures[3].Width) * scale.X), (int)((world.buttontextures[3].Height) * scale.Y)),
                         null, Color.White);
 				}
 
