@@ -1399,13 +1399,13 @@ namespace gravity_game
 				if (this.lastdir == 0)
 				{
                     spriteBatch.Draw(world.buttontextures[3],
-                        new Rectangle((int)((int)(scale.X * ((-7 + world.offset.X + drawoffset.X)))), (int)((int)((scale.Y * (40 + world.offset.Y + drawoffset.Y)))), (int)((int)((world.buttontextures[3].Width) * scale.X)), (int)((int)((world.buttontextures[3].Height) * scale.Y))),
+                        new Rectangle((int)(scale.X * (-7 + world.offset.X + drawoffset.X)), (int)(scale.Y * (40 + world.offset.Y + drawoffset.Y)), (int)((world.buttontextures[3].Width) * scale.X), (int)((world.buttontextures[3].Height) * scale.Y)),
 						null, Color.White);
 				}
 				else if (this.lastdir == 1)
 				{
                     spriteBatch.Draw(world.buttontextures[3],
-                        new Rectangle((int)((int)(scale.X * ((-7 + world.offset.X + drawoffset.X)))), (int)((int)((scale.Y * (250 + world.offset.Y + drawoffset.Y)))), (int)((int)((world.buttontextures[3].Width) * scale.X)), (int)((int)((world.buttontextures[3].Height) * scale.Y))),
+                        new Rectangle((int)(scale.X * (-7 + world.offset.X + drawoffset.X)), (int)(scale.Y * (250 + world.offset.Y + drawoffset.Y)), (int)((world.buttontextures[3].Width) * scale.X), (int)((world.buttontextures[3].Height) * scale.Y)),
 						null, Color.White);
 				}
 				else if (this.lastdir == 2)
